@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ObjectLoader : MonoBehaviour {
+
+	public Transform objToLoad;
+	public GUISkin testingSkin;
+
+	// Use this for initialization
+	void Start () 
+	{
+		// Unity names instantiated copies with a "(Clone)" suffix. Checking for one here keeps a
+		// second copy from being created when the scene loads again.
+		GameObject name = GameObject.Find("Testing(Clone)");
+		if(name == null)
+		{
+			Object.Instantiate(objToLoad);
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
