@@ -100,7 +100,7 @@ public class LoadingManager : MonoBehaviour {
         #region difficulty option download stuff
 	
 	/// <summary>
-	/// Downloads from the saved SETTINGS_URL, or loads the defaults when none is saved; either way
+	/// Downloads from the saved SettingsUrl, or loads the defaults when none is saved; either way
 	/// CheckXML runs 7.5 s later as a timeout.
 	/// </summary>
 	public void GetXml()
@@ -110,11 +110,9 @@ public class LoadingManager : MonoBehaviour {
                         return;
                 }
 	
-                // The URL is read from SETTINGS_URL, but a successful download writes it to
-                // "SettingsUrl", a different key.
-                if(PlayerPrefs.HasKey("SETTINGS_URL"))
+                if(PlayerPrefs.HasKey("SettingsUrl"))
                 {
-                        xmlURL=PlayerPrefs.GetString("SETTINGS_URL");
+                        xmlURL=PlayerPrefs.GetString("SettingsUrl");
                         www=new WWW(xmlURL);
                         xmlStartTime = Time.realtimeSinceStartup;
                         StartCoroutine("WaitWhileDownload",www);

@@ -110,14 +110,9 @@ public class MenuManager : StateImplementor
 		IntializeStates();
 		
 		Menu[] menus = (Transform.FindObjectsOfType(typeof(Menu)) as Menu[]);
-		// The outer loop repeats the inner one, so each menu gets InitializeMenu once for every
-		// menu found, for example 3 menus get 3 calls each.
-		for(int i = 0; i<menus.Length ; ++i)
+		foreach(Menu m in menus)
 		{
-			foreach(Menu m in menus)
-			{
-				m.gameObject.SendMessage("InitializeMenu", SendMessageOptions.DontRequireReceiver);
-			}
+			m.gameObject.SendMessage("InitializeMenu", SendMessageOptions.DontRequireReceiver);
 		}
 		DataManager .Instance.SwitchCharacter (DataManager.Instance.currentCharacter);
 		}

@@ -150,7 +150,7 @@ public class MoreCoinMenuScript : Menu
 	{
 		// Resets the scroll position and clipping, then lays the grid out again so hidden offers
 		// leave no gaps.
-		moreMenuScroll.transform.localPosition = defaultPosition;
+		moreMenuScroll.transform.localPosition = moreMenuScrollDefaultPos;
 			
 		moreMenuScroll.repositionClipping = true;
 		moreMenuScroll.SetValue(1);

@@ -139,11 +139,12 @@ public class ObjectivesCompletedMenuScript : Menu
 		// AllObjectives.
 		for(int i=0;i<RecentAchievments.Length;i++)
 		{
+			AllObjectives[i].gameObject.SetActiveRecursively(true);
 			AllObjectives[i].SetValue(true,string.Empty,RecentAchievments[i].Description);
 		}
 		
-		// Rows past the recent count are hidden. Nothing here turns them back on, so a later
-		// opening with more entries reuses them still hidden.
+		// Rows past the recent count are hidden; the loop above shows them again on a later
+		// opening with more entries.
 		for(int i=RecentAchievments.Length;i<AllObjectives.Length;i++)
 		{
 			AllObjectives[i].gameObject.SetActiveRecursively(false);

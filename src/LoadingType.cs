@@ -1,0 +1,7 @@
+/// <summary>
+/// Type of LoadingOrder.TypeToLoad; nothing reads it.
+/// </summary>
+public enum LoadingType
+{
+	Default
+}

@@ -1,0 +1,110 @@
+using UnityEngine;
+
+/// <summary>
+/// Pause screen over a run: Resume (back into the same run), Restart (a new run) and Main Menu
+/// (the run ends without results).
+/// </summary>
+public class PauseMenuScript : Menu
+{
+	UITweener PauseMenuTweener;
+
+	bool isOpen;
+	public UITweener[] AllMenuButtons = new UITweener[0];
+
+	Vector3 defaultPosition;
+
+	protected override void InitializeMenu()
+	{
+		ID = "PauseMenu";
+		if(MenuManager.Instance != null)
+		{
+			MenuManager.Instance.AddMenu(ID, this);
+		}
+
+		NGUITools.SetActive(gameObject, false);
+		PauseMenuTweener = gameObject.GetComponent<UITweener>();
+		defaultPosition = gameObject.transform.position;
+	}
+
+	public override void ShowMenu()
+	{
+		isActive = true;
+		PauseMenuTweener.Toggle();
+		isOpen = true;
+		PauseMenuTweener.Play(isOpen);
+		NGUITools.SetActive(gameObject, true);
+
+		foreach(UITweener tempTweener in AllMenuButtons)
+		{
+			tempTweener.gameObject.SetActiveRecursively(false);
+		}
+
+		DataManager.Instance.Play_MenuOpenSound();
+	}
+
+	public override void HideMenu()
+	{
+		isActive = false;
+		gameObject.transform.position = defaultPosition;
+		PauseMenuTweener.Reset();
+
+		foreach(UITweener tempTweener in AllMenuButtons)
+		{
+			tempTweener.Reset();
+		}
+
+		NGUITools.SetActive(gameObject, false);
+	}
+
+	void TweenFinished()
+	{
+		if(isOpen)
+		{
+			foreach(UITweener tempTweener in AllMenuButtons)
+			{
+				tempTweener.gameObject.SetActiveRecursively(true);
+				tempTweener.enabled = true;
+				tempTweener.Play(true);
+			}
+		}
+	}
+
+	#region Button Call...
+	/// <summary>
+	/// Back to the HUD under this menu; isGameWasResumed keeps HUD_OnSelect from restarting the
+	/// level.
+	/// </summary>
+	void ResumeClicked()
+	{
+		DataManager.Instance.Play_ButtonClickSound();
+		DataManager.Instance.isGameWasResumed = true;
+		MenuManager.Instance.ShowPreviousMenu();
+		GameManager.Instance.UnpauseGame();
+	}
+
+	/// <summary>
+	/// Back to the HUD with isGameWasResumed false: HUD_OnSelect, coming from the pause menu,
+	/// starts the level again and resets the game.
+	/// </summary>
+	void RestartClicked()
+	{
+		DataManager.Instance.Play_ButtonClickSound();
+		GameManager.Instance.UnpauseGame();
+		DataManager.Instance.isGameWasResumed = false;
+		MenuManager.Instance.ShowPreviousMenu();
+	}
+
+	/// <summary>
+	/// Ends the run without results (its power-ups dropped) and goes back to the main menu.
+	/// </summary>
+	void MainMenuClicked()
+	{
+		DataManager.Instance.Play_ButtonClickSound();
+		DataManager.Instance.isGameWasResumed = false;
+		PowerUpsManager.Instance.ClearAll();
+		GameManager.Instance.UnpauseGame();
+		GameManager.Instance.QuitRun();
+		DataManager.Instance.OpenMainMenu();
+	}
+	#endregion
+}

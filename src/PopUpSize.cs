@@ -1,0 +1,8 @@
+/// <summary>
+/// Popup panel size.
+/// </summary>
+public enum PopUpSize
+{
+	Normal,
+	Shrink
+}

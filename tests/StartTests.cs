@@ -1,0 +1,31 @@
+using Xunit;
+
+public class StartTests : GameTest
+{
+	[Fact]
+	public void StartShowsTheMainMenuWithItsDebugButtons()
+	{
+		string screen = Show();
+		Assert.Equal(MenuStates.MainMenu, MenuState);
+		Assert.Equal("showingMainMenu", GameManager.Instance.currentState.Name);
+		Assert.Contains("FREE APPS", screen);
+		foreach (string button in new[] { "DeletePrefs", "1 Min. Test\\nNotification", "1 Hour. All\\nNotification",
+			"Normal\\nNotification", "Load Settings", "All Obstacles", "Wall Tee", "Turns", "StraightOnly",
+			"Breakable Only", "RooftopOnly", "Default Settings" })
+			Assert.Contains("[" + button + "]", screen);
+	}
+
+	[Fact]
+	public void StatsOpensWithItsValuesAndBackReturns()
+	{
+		Run("tap StatsClicked", "frames 40");
+		string screen = Show();
+		Assert.Equal(MenuStates.StatsMenu, MenuState);
+		Assert.Contains("Multiplier : 1x", screen);
+		Assert.Contains("StatsMenu/BackBtn", screen);
+		Assert.DoesNotContain("FREE APPS", screen);
+		Run("tap BackBtnClicked");
+		Assert.Equal(MenuStates.MainMenu, MenuState);
+		Assert.Contains("FREE APPS", Show());
+	}
+}
