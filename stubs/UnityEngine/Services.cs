@@ -190,36 +190,39 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
+		readonly int doneFrame = Host.frame + 1;
+		string result = "", failure;
+
+		/// <summary>The request is made here; as in Unity, its answer shows from the next frame on.</summary>
 		public WWW(string url)
 		{
-			text = "";
 			try
 			{
 				if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 				{
-					text = File.ReadAllText(new Uri(url).LocalPath);
+					result = File.ReadAllText(new Uri(url).LocalPath);
 					return;
 				}
 				using (HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult())
 				{
 					string body = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-					if (response.IsSuccessStatusCode) text = body;
-					else error = (int)response.StatusCode + " " + response.ReasonPhrase;
+					if (response.IsSuccessStatusCode) result = body;
+					else failure = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
 			}
 			catch (Exception e)
 			{
 				Exception inner = e;
 				while (inner.InnerException != null) inner = inner.InnerException;
-				error = e is TaskCanceledException ? "Request timed out" : inner.Message;
-				if (string.IsNullOrEmpty(error)) error = e.GetType().Name;
+				failure = e is TaskCanceledException ? "Request timed out" : inner.Message;
+				if (string.IsNullOrEmpty(failure)) failure = e.GetType().Name;
 			}
 		}
 
-		public bool isDone { get { return true; } }
-		/// <summary>Null on success.</summary>
-		public string error { get; private set; }
-		public string text { get; private set; }
+		public bool isDone { get { return Host.frame >= doneFrame; } }
+		/// <summary>Null on success and while not done.</summary>
+		public string error { get { return isDone ? failure : null; } }
+		public string text { get { return isDone ? result : ""; } }
 	}
 
 	public class YieldInstruction
