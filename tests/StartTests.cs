@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class StartTests : GameTest
@@ -5,6 +7,13 @@ public class StartTests : GameTest
 	[Fact]
 	public void StartShowsTheMainMenuWithItsDebugButtons()
 	{
+		StringWriter log = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		Start();
+		Console.SetError(error);
+		Assert.DoesNotContain("already exists", log.ToString());
+		Assert.DoesNotContain("EXCEPTION", log.ToString());
 		string screen = Show();
 		Assert.Equal(MenuStates.MainMenu, MenuState);
 		Assert.Equal("showingMainMenu", GameManager.Instance.currentState.Name);
