@@ -268,10 +268,11 @@ public class StoreMenuScript : Menu
 
     void CharacterClicked(int index)
     {
-        // Character 3 runs 25% faster; every other character uses the normal speed.
+        // Character 3 runs 1.5 times faster, as PlayerController.Start sets it; every other
+        // character uses the normal speed.
         if (index == 3)
         {
-            PlayerController.instance.SpeedMultiplier = 1.25f;
+            PlayerController.instance.SpeedMultiplier = 1.5f;
         }
         else
         {

@@ -113,6 +113,17 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void TheFastCharacterRunsAsFastWhenChosenAsAfterARestart()
+	{
+		AddCoins(20000);
+		Run("tap StoreClicked", "frames 40", "tap CharacterClicked 3");
+		float chosen = PlayerController.instance.SpeedMultiplier;
+		Restart();
+		Assert.Equal(PlayerController.instance.SpeedMultiplier, chosen);
+		Assert.True(chosen > 1);
+	}
+
+	[Fact]
 	public void CoinPacksPayOnlyThroughBillingAndTheFreeOffersPayOnce()
 	{
 		Run("tap StoreClicked", "frames 40", "tap GetMoreCoinsClicked", "frames 40", "tap CoinsPackage1Clicked");
