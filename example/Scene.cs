@@ -122,7 +122,7 @@ public static class Scene
 		objectiveRow.AddComponent<UIDragPanelContents>();
 		rowScript.titleLabel = Label(objectiveRow, "Title");
 		rowScript.descriptionLabel = Label(objectiveRow, "Description");
-		rowScript.earnedMarker = Obj("EarnedMarker", objectiveRow);
+		rowScript.earnedMarker = Label(objectiveRow, "EarnedMarker", "Completed").gameObject;
 
 		GameObject objectives = Menu<ObjectivesMenuScript>(ui, "ObjectivesMenu", out ObjectivesMenuScript objectivesMenu);
 		objectivesMenu.AllMenuButtons = Buttons(objectives, "BackBtn");
