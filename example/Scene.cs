@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class Scene
 {
-	static GameObject root;
+	static GameObject root, props;
 
 	public static void Build()
 	{
@@ -354,6 +354,30 @@ public static class Scene
 	#region small components
 	static void BuildSmallComponents()
 	{
+		props = Obj("Props", root, new Vector3(-200, 0, 0));
+		Obj("Rotator", props).AddComponent<Rotate>().rotSpeed = 90;
+		GameObject scroll = Obj("ScrollingTexture", props, new Vector3(0, 0, -5));
+		scroll.AddComponent<Renderer>();
+		OffsetChanging offset = scroll.AddComponent<OffsetChanging>();
+		offset.xOffsetChange = true;
+		offset.xSpeed = 0.5f;
+		offset.maxOffset = 1;
+		GameObject animated = Obj("Animated", props, new Vector3(0, 0, -10));
+		animated.AddComponent<Animation>();
+		animated.AddComponent<AnimationPlayer>();
+		GameObject mover = Obj("Mover", props, new Vector3(5, 1, 0));
+		mover.AddComponent<CharacterController>();
+		mover.AddComponent<PlayerMovement>();
+		GameObject testing = Host.Prefab("Testing");
+		testing.AddComponent<DrawTexture>().refImage = new Texture();
+		Obj("Child", testing).AddComponent<ChildTest>();
+		ObjectLoader loader = Obj("ObjectLoader", props).AddComponent<ObjectLoader>();
+		loader.objToLoad = testing.transform;
+		loader.testingSkin = new GUISkin();
+		Obj("Persistent", props).AddComponent<PersistentObj>();
+		Obj("LoadingOrder", props).AddComponent<LoadingOrder>();
+		Obj("OpenUrlButton", props).AddComponent<OpenURLOnClick>().URL = "https://www.facebook.com/";
+		Obj("FBGUIManager", props).AddComponent<TorvavanFBGUIManager>();
 	}
 	#endregion
 
@@ -408,6 +432,19 @@ public static class Scene
 				game.Player != null && game.Player.currentState != null ? game.Player.currentState.Name : "none",
 				game.coinsCollected));
 		}
+		// The small components' objects (and ObjectLoader's copies): position, angle, texture offset.
+		List<string> objects = new List<string>();
+		foreach (Transform t in props.transform.Cast<Transform>().Concat(Host.AllObjects()
+			.Where(go => go.name == "Testing(Clone)").Select(go => go.transform)))
+		{
+			Vector3 p = t.position;
+			Renderer r = t.GetComponent<Renderer>();
+			Vector2 o = r != null ? r.material.mainTextureOffset : Vector2.zero;
+			objects.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} ({1:0.0}, {2:0.0}, {3:0.0}) {4:0.0}"
+				+ (r != null ? " offset ({5:0.00}, {6:0.00})" : ""), t.name, p.x, p.y, p.z, t.eulerAngles.y, o.x, o.y));
+		}
+		for (int i = 0; i < objects.Count; i += 4)
+			s.AppendLine((i == 0 ? "props: " : "       ") + string.Join("  ", objects.Skip(i).Take(4)));
 		return s.ToString();
 	}
 
