@@ -46,7 +46,8 @@ public class DifficultyTests : GameTest
 
 	string Status()
 	{
-		return Host.guiLabels.Last(l => !string.IsNullOrEmpty(l) && !l.StartsWith("http"));
+		// LDT draws its status label right after the url field.
+		return Host.guiLabels[Host.guiLabels.FindIndex(l => l != null && l.StartsWith("http")) + 1];
 	}
 
 	void LoadUrl(string url)
