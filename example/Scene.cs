@@ -286,7 +286,7 @@ public static class Scene
 		wall.wallSide = RunOnWallTrigger.WallSide.RightSide;
 		wall.wallStart = Obj("WallStart", s1.gameObject, new Vector3(1.5f, 2.5f, 8)).transform;
 		wall.wallEnd = Obj("WallEnd", s1.gameObject, new Vector3(1.5f, 2.5f, 22)).transform;
-		// seg2: right turn: 70..90 pivot at 85
+		// seg2: right turn: 70..90 pivot at 85, no tripping on it
 		Segment s2 = Seg(track, "Seg2", new Vector3(10, 0, 70), 20, 10);
 		s2.segmentType = Segment.SegmentTypes.RightTurn;
 		s2.turnDirection = Segment.TurnDirections.Right;
@@ -296,6 +296,7 @@ public static class Scene
 		s2.NextSegmentPoints[0].localPosition = new Vector3(3, 0, 15);
 		s2.NextSegmentPoints[0].forward = new Vector3(1, 0, 0);
 		Piece<DeathTrigger>(s2, "FallAtTurn", new Vector3(0, 1, 19.5f), new Vector3(4, 4, 1)).deathType = Player.DeathType.FallAtTurn;
+		Piece<DisableTrippingTrigger>(s2, "NoTripAtTurn", new Vector3(0, 1, 10), new Vector3(10, 4, 20));
 		// seg3 along +x from x=13 at z=85
 		Segment s3 = Seg(track, "Seg3", new Vector3(13, 0, 85), 30);
 		s3.transform.forward = new Vector3(1, 0, 0);
