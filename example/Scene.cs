@@ -182,6 +182,7 @@ public static class Scene
 		hudMenu.arrowLabel = Label(hud, "Arrow");
 		hudMenu.pauseButton = Obj("PauseBtn", hud);
 		hudMenu.SkipTutorialBtn = Obj("SkipTutorialBtn", hud);
+		Label(hudMenu.SkipTutorialBtn, "Caption", "Skip");
 		hudMenu.boostSprite = Obj("BoostSprite", hud);
 		hudMenu.megaBoostSprite = Obj("MegaBoostSprite", hud);
 		hudMenu.dustObject = Obj("Dust", hud);
@@ -308,11 +309,21 @@ public static class Scene
 		tpl.gameObject.SetActive(false);
 		gen.straightSegmentTemplate = tpl;
 
+		// the tutorial: its lessons in the order the runner meets them, 12 apart from z = 20, a jump obstacle in
+		// the Jump lesson; the run passes 250 m in the bonus-meter lessons
 		GameObject tut = Obj("TutorialTrack", track);
 		Seg(tut, "TutStart", new Vector3(-50, 0, 0), 16);
-		Lesson(tut, "Lesson1", new Vector3(-50, 0, 20), TutorialSegment.LessonTypes.StartTurnLesson);
-		Lesson(tut, "Lesson2", new Vector3(-50, 0, 40), TutorialSegment.LessonTypes.StartJumpLesson);
-		Lesson(tut, "Lesson3", new Vector3(-50, 0, 60), TutorialSegment.LessonTypes.TutorialEnd);
+		string[] lessons = ("StartTurnLesson TurnLeft TurnRight EndTurnLesson StartJumpLesson Jump EndJumpLesson"
+			+ " StartSlideLesson Slide EndSlideLesson StartTiltLesson EndTiltLesson StartWallRunLesson RightWallRun"
+			+ " EndWallRunLesson StartBreakableObstacleLesson EndBreakableObstacleLesson StartBonusMeterLesson"
+			+ " BonusMeter EndBonusMeterLesson FinalWords TutorialEnd").Split(' ');
+		for (int i = 0; i < lessons.Length; i++)
+		{
+			TutorialSegment lesson = Lesson(tut, "Lesson" + (i + 1), new Vector3(-50, 0, 20 + 12 * i),
+				(TutorialSegment.LessonTypes)Enum.Parse(typeof(TutorialSegment.LessonTypes), lessons[i]));
+			if (lessons[i] == "Jump")
+				Piece<Obstacle>(lesson, "JumpObstacle", new Vector3(0, 0.25f, 0), new Vector3(3, 0.5f, 1));
+		}
 		GameObject player = Obj("Player", world, new Vector3(10, 1, 2));
 		player.tag = "Player";
 		player.AddComponent<CharacterController>();
@@ -324,13 +335,14 @@ public static class Scene
 		gameManager.Player = pl;
 	}
 
-	static void Lesson(GameObject parent, string name, Vector3 pos, TutorialSegment.LessonTypes type)
+	static TutorialSegment Lesson(GameObject parent, string name, Vector3 pos, TutorialSegment.LessonTypes type)
 	{
 		GameObject go = Obj(name, parent, pos);
 		TutorialSegment t = go.AddComponent<TutorialSegment>();
 		t.lessonType = type;
 		BoxCollider b = go.AddComponent<BoxCollider>(); b.isTrigger = true; b.size = new Vector3(6, 4, 8);
 		t.NextSegmentPoints.Add(Obj("Next", go, new Vector3(0, 0, 4)).transform);
+		return t;
 	}
 
 	static Segment Seg(GameObject track, string name, Vector3 pos, float length, float width = 6)
