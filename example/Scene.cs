@@ -324,6 +324,13 @@ public static class Scene
 			if (lessons[i] == "Jump")
 				Piece<Obstacle>(lesson, "JumpObstacle", new Vector3(0, 0.25f, 0), new Vector3(3, 0.5f, 1));
 		}
+		// a raised stretch on it: the generator's height variation lifts the platforms of two variable-height
+		// segments, their fill gaps close the step up from the ground and the step down to it
+		gen.CurrentHeightVariation = 2;
+		VariableHeightSegment raised = Raised(tut, "RaisedSeg1", new Vector3(-50, 0, 100), 0);
+		VariableHeightSegment raisedEnd = Raised(tut, "RaisedSeg2", new Vector3(-50, 0, 112), 12);
+		raisedEnd.beginContinousSegment = raised;
+		raisedEnd.isEndContinousSegment = true;
 		GameObject player = Obj("Player", world, new Vector3(10, 1, 2));
 		player.tag = "Player";
 		player.AddComponent<CharacterController>();
@@ -343,6 +350,16 @@ public static class Scene
 		BoxCollider b = go.AddComponent<BoxCollider>(); b.isTrigger = true; b.size = new Vector3(6, 4, 8);
 		t.NextSegmentPoints.Add(Obj("Next", go, new Vector3(0, 0, 4)).transform);
 		return t;
+	}
+
+	/// <summary>A variable-height segment, 12 long, with its platform and its fill gap at gapZ.</summary>
+	static VariableHeightSegment Raised(GameObject parent, string name, Vector3 pos, float gapZ)
+	{
+		GameObject go = Obj(name, parent, pos);
+		VariableHeightSegment s = go.AddComponent<VariableHeightSegment>();
+		s.objectsToBeMoved = new[] { Obj("Platform", go, new Vector3(0, 0, 6)).transform };
+		s.adjustableFillGap = Obj("FillGap", go, new Vector3(0, 0, gapZ)).AddComponent<AdjustableFillGap>();
+		return s;
 	}
 
 	static Segment Seg(GameObject track, string name, Vector3 pos, float length, float width = 6)

@@ -41,6 +41,16 @@ public class SegmentsGenerator : MonoBehaviour
     void Start()
     {
         trackEnd = lastSegment;
+
+        // The track is at ground height around its raised stretches: the first segment of a stretch
+        // fills the step up to it, its end segment the step back down.
+        foreach (VariableHeightSegment raised in GetComponentsInChildren<VariableHeightSegment>(true))
+        {
+            if (raised.beginContinousSegment == null)
+                raised.AdjustFillGap(0, CurrentHeightVariation);
+            if (raised.isEndContinousSegment)
+                raised.AdjustEndFillGap(0);
+        }
     }
 
     void Update()
