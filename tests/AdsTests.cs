@@ -74,7 +74,8 @@ public class AdsTests : GameTest
 	[Fact]
 	public void DeathAfterAHighScoreShowsTheDeathAd()
 	{
-		string log = Log("tap PlayGameClicked", "frames 300", "tap PlayGameClicked", "frames 40", "tap StartClicked", "frames 200");
+		DataManager.Instance.isTutorialOn = false;
+		string log = Log("tap PlayGameClicked", "frames 40", "tap StartClicked", "frames 200");
 		Assert.Equal(MenuStates.RestartMenu, MenuState);
 		Assert.Matches("PlayHaven: showing death ad|Chartboost: showing interstitial at DeathHighScore", log);
 	}
