@@ -312,6 +312,7 @@ public class RestartMenuScript : Menu
         {
             DebugInfo = "RunAgainClicked";
             DataManager.Instance.Play_ButtonClickSound();
+            DataManager.Instance.ResetGame();
             MenuManager.Instance.currentMenuState = MenuStates.PreGameBoostMenu;
         }
     }
