@@ -147,13 +147,10 @@ public class RestartMenuScript : Menu
             PluginsManager.NextPeer_OnDeath(DataManager.Instance.GetRecentRunScore());
             Debug.Log("NEXT PEER ON DEATH CALLED!!!!!!!!!!!!!!!!!!");
         }
-        // The purchasable-count badge is hidden only on zero; it is never re-enabled here.
+        // The purchasable-count badge shows only when something can be bought.
         CanPurchaseLable.text = DataManager.Instance.GetNumberOfStoreProductCanBePurchased().ToString();
-        if (CanPurchaseLable.text == "0")
-        {
-            CanPurchaseLable.gameObject.SetActiveRecursively(false);
-            CanPurchaseObject.gameObject.SetActiveRecursively(false);
-        }
+        CanPurchaseLable.gameObject.SetActiveRecursively(CanPurchaseLable.text != "0");
+        CanPurchaseObject.gameObject.SetActiveRecursively(CanPurchaseLable.text != "0");
     }
     void UseStarPopupYesClicked()
     {
