@@ -145,12 +145,14 @@ public static class Scene
 		restartMenu.AllMenuButtons = Buttons(restart, "MainMenuBtn", "RunAgainBtn", "GameCenterBtn", "StoreBtn", "TweetBtn");
 		restartMenu.TwitterBtn = restartMenu.AllMenuButtons[4];
 		restartMenu.FreeGamesBtn = Obj("FreeGamesBtn", restart);
+		Label(restartMenu.FreeGamesBtn, "Caption", "FreeGames");
 		restartMenu.deathDetail = Value(restart, "DeathDetail");
 		restartMenu.thisRunScore = Value(restart, "RunScore");
 		restartMenu.thisRunDistance = Value(restart, "RunDistance");
 		restartMenu.thisRunCoins = Value(restart, "RunCoins");
 		restartMenu.multiplyer = Value(restart, "Multiplier");
 		restartMenu.ninjacelerateObject = Obj("NinjacelerateBtn", restart);
+		Label(restartMenu.ninjacelerateObject, "Caption", "Ninjacelerate");
 		restartMenu.CanPurchaseObject = Obj("CanPurchase", restart);
 		restartMenu.CanPurchaseLable = Label(restartMenu.CanPurchaseObject, "CanPurchaseLabel");
 

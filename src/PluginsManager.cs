@@ -234,6 +234,8 @@ public static class PluginsManager
 	public static void RequestPackage()
 	{
 		Debug.Log("Store: product request");
+		// The billing stand-in knows its products: the one-off package is there at once.
+		ninjaceleratePackageHasBeenGet = true;
 	}
 
 	public static void CancelAllLocalNotifications()
