@@ -190,37 +190,27 @@ public class Player : StateImplementor
 
     public void Fall(bool deadDrop)
     {
-        SetUp();
-        DataManager.Instance.lastDeathDetail = deadDrop ? "Fell into a gap" : "Fell off the path";
-        StartDeath("Falling", false);
+        StartDeath("Falling", false, deadDrop ? "Fell into a gap" : "Fell off the path");
     }
 
     public void DieForNotJumping()
     {
-        SetUp();
-        DataManager.Instance.lastDeathDetail = "Did not jump over an obstacle";
-        StartDeath("NoJumpToDeath", true);
+        StartDeath("NoJumpToDeath", true, "Did not jump over an obstacle");
     }
 
     public void DieForBadJump()
     {
-        SetUp();
-        DataManager.Instance.lastDeathDetail = "Jumped into an obstacle";
-        StartDeath("BadJumpToDeath", true);
+        StartDeath("BadJumpToDeath", true, "Jumped into an obstacle");
     }
 
     public void DieForNotSliding()
     {
-        SetUp();
-        DataManager.Instance.lastDeathDetail = "Did not slide under an obstacle";
-        StartDeath("NoSlideToDeath", true);
+        StartDeath("NoSlideToDeath", true, "Did not slide under an obstacle");
     }
 
     public void TripToDie()
     {
-        SetUp();
-        DataManager.Instance.lastDeathDetail = "Tripped and got caught";
-        StartDeath("TrippingToDeath", true);
+        StartDeath("TrippingToDeath", true, "Tripped and got caught");
     }
 
     /// <summary>
@@ -270,8 +260,10 @@ public class Player : StateImplementor
     /// The death state plays for deathAnimationTime, then FinishDeath ends the run. The obstacle
     /// and trip deaths stop the runner (PlayerController keeps Speed as it is in those states).
     /// </summary>
-    private void StartDeath(string stateName, bool stopRunner)
+    private void StartDeath(string stateName, bool stopRunner, string detail)
     {
+        SetUp();
+        DataManager.Instance.lastDeathDetail = detail;
         SetSlideBox(false);
         SetGravity(true);
         queuedInput = QueuedInputType.None;
