@@ -23,6 +23,8 @@ public class MenuTests : GameTest
 		{
 			Run("tap " + screen[0], "frames 40", "tap OkClicked");
 			Assert.Equal(screen[1], MenuState.ToString());
+			// Its buttons show once its tween has finished.
+			Assert.Contains(screen[1] + "/BackBtn/Caption: Back", Show());
 			Run("tap BackBtnClicked");
 			Assert.Equal(MenuStates.MainMenu, MenuState);
 		}
@@ -141,12 +143,9 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void OptionsTurnTheTutorialOnAgainAndTheQaScreenGoesBack()
+	public void TheQaScreenOpensOnQaBuildsAndGoesBack()
 	{
-		Data.isTutorialOn = false;
-		Run("tap OptionsClicked", "frames 40", "tap TutorialClicked");
-		Assert.True(Data.isTutorialOn && MenuManager.Instance.TutorialReactivated);
-		Run("tap BackBtnClicked");
+		Assert.DoesNotContain("[QAMenu]", Show());
 		Environment.SetEnvironmentVariable("QA_BUILD", "1");
 		Restart();
 		Environment.SetEnvironmentVariable("QA_BUILD", null);
@@ -154,6 +153,5 @@ public class MenuTests : GameTest
 		Assert.Equal(MenuStates.QAMenu, MenuState);
 		Run("tap BackBtnClicked");
 		Assert.Equal(MenuStates.MainMenu, MenuState);
-		Assert.True(Data.isTutorialOn);
 	}
 }

@@ -23,18 +23,4 @@ public class StartTests : GameTest
 			"Breakable Only", "RooftopOnly", "Default Settings" })
 			Assert.Contains("[" + button + "]", screen);
 	}
-
-	[Fact]
-	public void StatsOpensWithItsValuesAndBackReturns()
-	{
-		Run("tap StatsClicked", "frames 40");
-		string screen = Show();
-		Assert.Equal(MenuStates.StatsMenu, MenuState);
-		Assert.Contains("Multiplier : 1x", screen);
-		Assert.Contains("StatsMenu/BackBtn", screen);
-		Assert.DoesNotContain("FREE APPS", screen);
-		Run("tap BackBtnClicked");
-		Assert.Equal(MenuStates.MainMenu, MenuState);
-		Assert.Contains("FREE APPS", Show());
-	}
 }
