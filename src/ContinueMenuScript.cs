@@ -4,79 +4,20 @@ using UnityEngine;
 /// Offered from the third death of a run: continue for coins (the price rises with every
 /// continue) or give up and see the results.
 /// </summary>
-public class ContinueMenuScript : Menu
+public class ContinueMenuScript : TweenedMenu
 {
-	UITweener ContinueMenuTweener;
-
-	bool isOpen;
-	public UITweener[] AllMenuButtons = new UITweener[0];
-
-	Vector3 defaultPosition;
-
 	public UILabel priceLabel;
 
 	protected override void InitializeMenu()
 	{
-		ID = "ContinueMenu";
-		if(MenuManager.Instance != null)
-		{
-			MenuManager.Instance.AddMenu(ID, this);
-		}
-
-		NGUITools.SetActive(gameObject, false);
-		ContinueMenuTweener = gameObject.GetComponent<UITweener>();
-		defaultPosition = gameObject.transform.position;
+		Register("ContinueMenu");
 	}
 
-	public override void ShowMenu()
-	{
-		isActive = true;
-		ContinueMenuTweener.Toggle();
-		isOpen = true;
-		ContinueMenuTweener.Play(isOpen);
-		NGUITools.SetActive(gameObject, true);
-
-		foreach(UITweener tempTweener in AllMenuButtons)
-		{
-			tempTweener.gameObject.SetActiveRecursively(false);
-		}
-
-		SetAllValues();
-		DataManager.Instance.Play_MenuOpenSound();
-	}
-
-	public override void HideMenu()
-	{
-		isActive = false;
-		gameObject.transform.position = defaultPosition;
-		ContinueMenuTweener.Reset();
-
-		foreach(UITweener tempTweener in AllMenuButtons)
-		{
-			tempTweener.Reset();
-		}
-
-		NGUITools.SetActive(gameObject, false);
-	}
-
-	void SetAllValues()
+	protected override void SetAllValues()
 	{
 		if(priceLabel != null)
 		{
 			priceLabel.text = string.Format("{0:#,###0}", DataManager.Instance.GetContinuePrice());
-		}
-	}
-
-	void TweenFinished()
-	{
-		if(isOpen)
-		{
-			foreach(UITweener tempTweener in AllMenuButtons)
-			{
-				tempTweener.gameObject.SetActiveRecursively(true);
-				tempTweener.enabled = true;
-				tempTweener.Play(true);
-			}
 		}
 	}
 

@@ -4,79 +4,20 @@ using UnityEngine;
 /// Options screen: the switch that turns the tutorial on again, and Back. The ad test buttons over
 /// it are drawn by LDT.
 /// </summary>
-public class OptionsMenuScript : Menu
+public class OptionsMenuScript : TweenedMenu
 {
-	UITweener OptionsMenuTweener;
-
-	bool isOpen;
-	public UITweener[] AllMenuButtons = new UITweener[0];
-
-	Vector3 defaultPosition;
-
 	public UILabel tutorialStateLabel;
 
 	protected override void InitializeMenu()
 	{
-		ID = "OptionsMenu";
-		if(MenuManager.Instance != null)
-		{
-			MenuManager.Instance.AddMenu(ID, this);
-		}
-
-		NGUITools.SetActive(gameObject, false);
-		OptionsMenuTweener = gameObject.GetComponent<UITweener>();
-		defaultPosition = gameObject.transform.position;
+		Register("OptionsMenu");
 	}
 
-	public override void ShowMenu()
-	{
-		isActive = true;
-		OptionsMenuTweener.Toggle();
-		isOpen = true;
-		OptionsMenuTweener.Play(isOpen);
-		NGUITools.SetActive(gameObject, true);
-
-		foreach(UITweener tempTweener in AllMenuButtons)
-		{
-			tempTweener.gameObject.SetActiveRecursively(false);
-		}
-
-		SetAllValues();
-		DataManager.Instance.Play_MenuOpenSound();
-	}
-
-	public override void HideMenu()
-	{
-		isActive = false;
-		gameObject.transform.position = defaultPosition;
-		OptionsMenuTweener.Reset();
-
-		foreach(UITweener tempTweener in AllMenuButtons)
-		{
-			tempTweener.Reset();
-		}
-
-		NGUITools.SetActive(gameObject, false);
-	}
-
-	void SetAllValues()
+	protected override void SetAllValues()
 	{
 		if(tutorialStateLabel != null)
 		{
 			tutorialStateLabel.text = DataManager.Instance.isTutorialOn ? "Tutorial: On" : "Tutorial: Off";
-		}
-	}
-
-	void TweenFinished()
-	{
-		if(isOpen)
-		{
-			foreach(UITweener tempTweener in AllMenuButtons)
-			{
-				tempTweener.gameObject.SetActiveRecursively(true);
-				tempTweener.enabled = true;
-				tempTweener.Play(true);
-			}
 		}
 	}
 

@@ -4,69 +4,11 @@ using UnityEngine;
 /// Pause screen over a run: Resume (back into the same run), Restart (a new run) and Main Menu
 /// (the run ends without results).
 /// </summary>
-public class PauseMenuScript : Menu
+public class PauseMenuScript : TweenedMenu
 {
-	UITweener PauseMenuTweener;
-
-	bool isOpen;
-	public UITweener[] AllMenuButtons = new UITweener[0];
-
-	Vector3 defaultPosition;
-
 	protected override void InitializeMenu()
 	{
-		ID = "PauseMenu";
-		if(MenuManager.Instance != null)
-		{
-			MenuManager.Instance.AddMenu(ID, this);
-		}
-
-		NGUITools.SetActive(gameObject, false);
-		PauseMenuTweener = gameObject.GetComponent<UITweener>();
-		defaultPosition = gameObject.transform.position;
-	}
-
-	public override void ShowMenu()
-	{
-		isActive = true;
-		PauseMenuTweener.Toggle();
-		isOpen = true;
-		PauseMenuTweener.Play(isOpen);
-		NGUITools.SetActive(gameObject, true);
-
-		foreach(UITweener tempTweener in AllMenuButtons)
-		{
-			tempTweener.gameObject.SetActiveRecursively(false);
-		}
-
-		DataManager.Instance.Play_MenuOpenSound();
-	}
-
-	public override void HideMenu()
-	{
-		isActive = false;
-		gameObject.transform.position = defaultPosition;
-		PauseMenuTweener.Reset();
-
-		foreach(UITweener tempTweener in AllMenuButtons)
-		{
-			tempTweener.Reset();
-		}
-
-		NGUITools.SetActive(gameObject, false);
-	}
-
-	void TweenFinished()
-	{
-		if(isOpen)
-		{
-			foreach(UITweener tempTweener in AllMenuButtons)
-			{
-				tempTweener.gameObject.SetActiveRecursively(true);
-				tempTweener.enabled = true;
-				tempTweener.Play(true);
-			}
-		}
+		Register("PauseMenu");
 	}
 
 	#region Button Call...

@@ -4,15 +4,8 @@ using UnityEngine;
 /// Shown between Play (or Run Again) and the run: start the run with an owned NinjaDash or
 /// NinjaSprint, or without a boost.
 /// </summary>
-public class PreGameBoostMenuScript : Menu
+public class PreGameBoostMenuScript : TweenedMenu
 {
-	UITweener PreGameBoostMenuTweener;
-
-	bool isOpen;
-	public UITweener[] AllMenuButtons = new UITweener[0];
-
-	Vector3 defaultPosition;
-
 	public UILabel ninjaDashCountLabel;
 	public UILabel ninjaSprintCountLabel;
 	// TurboRun seconds each boost gives at the start of the run.
@@ -21,49 +14,10 @@ public class PreGameBoostMenuScript : Menu
 
 	protected override void InitializeMenu()
 	{
-		ID = "PreGameBoostMenu";
-		if(MenuManager.Instance != null)
-		{
-			MenuManager.Instance.AddMenu(ID, this);
-		}
-
-		NGUITools.SetActive(gameObject, false);
-		PreGameBoostMenuTweener = gameObject.GetComponent<UITweener>();
-		defaultPosition = gameObject.transform.position;
+		Register("PreGameBoostMenu");
 	}
 
-	public override void ShowMenu()
-	{
-		isActive = true;
-		PreGameBoostMenuTweener.Toggle();
-		isOpen = true;
-		PreGameBoostMenuTweener.Play(isOpen);
-		NGUITools.SetActive(gameObject, true);
-
-		foreach(UITweener tempTweener in AllMenuButtons)
-		{
-			tempTweener.gameObject.SetActiveRecursively(false);
-		}
-
-		SetAllValues();
-		DataManager.Instance.Play_MenuOpenSound();
-	}
-
-	public override void HideMenu()
-	{
-		isActive = false;
-		gameObject.transform.position = defaultPosition;
-		PreGameBoostMenuTweener.Reset();
-
-		foreach(UITweener tempTweener in AllMenuButtons)
-		{
-			tempTweener.Reset();
-		}
-
-		NGUITools.SetActive(gameObject, false);
-	}
-
-	void SetAllValues()
+	protected override void SetAllValues()
 	{
 		if(ninjaDashCountLabel != null)
 		{
@@ -72,19 +26,6 @@ public class PreGameBoostMenuScript : Menu
 		if(ninjaSprintCountLabel != null)
 		{
 			ninjaSprintCountLabel.text = DataManager.Instance.GetUtilityData(UtilitiesTypes.NinjaSprint).purchasedCount.ToString();
-		}
-	}
-
-	void TweenFinished()
-	{
-		if(isOpen)
-		{
-			foreach(UITweener tempTweener in AllMenuButtons)
-			{
-				tempTweener.gameObject.SetActiveRecursively(true);
-				tempTweener.enabled = true;
-				tempTweener.Play(true);
-			}
 		}
 	}
 
