@@ -116,12 +116,7 @@ public class Player : StateImplementor
     /// </summary>
     public void Init()
     {
-        SetUp();
-        CancelInvoke("FinishDeath");
-        SetSlideBox(false);
-        SetGravity(true);
-        queuedInput = QueuedInputType.None;
-        jumpQueued = false;
+        ClearRunState();
         SetState("Running");
         ShowCharacter(true);
         ShowShadow();
@@ -214,9 +209,10 @@ public class Player : StateImplementor
     }
 
     /// <summary>
-    /// Puts the revived runner at the position, running again with input on.
+    /// What a new run and a revive both start from: no death pending, standing box, gravity on,
+    /// nothing queued.
     /// </summary>
-    public void Ressurect(Vector3 position)
+    private void ClearRunState()
     {
         SetUp();
         CancelInvoke("FinishDeath");
@@ -224,6 +220,14 @@ public class Player : StateImplementor
         SetGravity(true);
         queuedInput = QueuedInputType.None;
         jumpQueued = false;
+    }
+
+    /// <summary>
+    /// Puts the revived runner at the position, running again with input on.
+    /// </summary>
+    public void Ressurect(Vector3 position)
+    {
+        ClearRunState();
         MoveTo(position);
         SetState("Running");
         ShowCharacter(true);
