@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -52,7 +53,7 @@ public class DifficultyTests : GameTest
 
 	void LoadUrl(string url)
 	{
-		Run("type " + url, "gui Load Settings", "frames 2");
+		Run("type " + url, "gui Load Settings", "frames 50");
 	}
 
 	[Fact]
@@ -102,28 +103,35 @@ public class DifficultyTests : GameTest
 	}
 
 	[Fact]
-	public void ASavedUrlThatFailsFallsBackToTheDefaultsOnce()
+	public void ASavedUrlWhoseServerNeverAnswersTimesOutToTheDefaultsOnce()
 	{
-		PlayerPrefs.SetString("SettingsUrl", "http://127.0.0.1:9/settings.xml");
+		// Accepts connections (its backlog) and never answers.
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		PlayerPrefs.SetString("SettingsUrl", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/settings.xml");
 		StringWriter log = new StringWriter();
 		TextWriter error = Console.Error;
 		Console.SetError(log);
 		try
 		{
 			Restart();
-			Run("frames 400");
+			Run("frames 350");
+			Assert.False(LoadingManager.instance.IsLoadingDone);
+			Run("frames 50");
 		}
 		finally
 		{
 			Console.SetError(error);
+			silent.Stop();
 		}
+		Assert.Contains("Going To apply default setting on time out", log.ToString());
 		Assert.Equal(1, log.ToString().Split('\n').Count(l => l.Contains("LOADING DEFAULTS")));
 		Assert.Equal("Easy", DifficultyManager.Instance.currentLevel.LevelName);
-		Assert.True(LoadingManager.instance.IsLoadingDone);
+		Assert.Equal(MenuStates.MainMenu, MenuState);
 	}
 
 	[Fact]
-	public void LevelsTakeOverByDistanceAndBadSettingsThrow()
+	public void LevelsTakeOverByDistanceWithTheirSpeedAndBadSettingsThrow()
 	{
 		DifficultyManager difficulty = DifficultyManager.Instance;
 		foreach (string bad in new[] { "not xml", "<Other/>", "<DifficultySettings/>" })

@@ -34,6 +34,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void Frame()
 		{
+			WWW.Wait();
 			frame++;
 			time = frame * 0.02;
 			List<MonoBehaviour> scripts = new List<MonoBehaviour>();
@@ -90,6 +91,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			DropAll();
+			WWW.inFlight.Clear();
 			frame = 0;
 			time = 0;
 			Time.timeScale = 1f;

@@ -148,6 +148,7 @@ namespace UnityEngine
 			public int resumeFrame;
 			public double resumeTime;
 			public Coroutine waitFor;
+			public WWW download;
 			public bool stopped;
 		}
 
@@ -212,6 +213,7 @@ namespace UnityEngine
 			r.resumeFrame = frame + 1;
 			r.resumeTime = 0;
 			r.waitFor = null;
+			r.download = yielded as WWW;
 			if (yielded is WaitForSeconds)
 				r.resumeTime = time + ((WaitForSeconds)yielded).seconds;
 			else if (yielded is Coroutine)
@@ -244,6 +246,7 @@ namespace UnityEngine
 				}
 				if (frame < r.resumeFrame || time + 1e-6 < r.resumeTime) continue;
 				if (r.waitFor != null && !r.waitFor.done) continue;
+				if (r.download != null && !r.download.isDone) continue;
 				Step(r);
 			}
 		}

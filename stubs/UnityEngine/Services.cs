@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine API (UnityEngine): Time, Screen, Input, KeyCode, Debug, PlayerPrefs, WWW, yield instructions, Application, Social.
+// Stand-in for the Unity engine API (UnityEngine): Time, Screen, Input, KeyCode, Debug, PlayerPrefs, WWW (requests run in the
+// background with no timeout of their own; while one is in flight each frame waits up to its 0.02 s of real time
+// for it), yield instructions, Application, Social.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -188,13 +190,22 @@ namespace UnityEngine
 	/// </summary>
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
+		// As Unity's WWW: no timeout of its own; the game decides how long it waits.
+		static readonly HttpClient client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
+		internal static readonly List<WWW> inFlight = new List<WWW>();
 
-		readonly int doneFrame = Host.frame + 1;
+		readonly Task request;
+		bool done;
 		string result = "", failure;
 
-		/// <summary>The request is made here; as in Unity, its answer shows from the next frame on.</summary>
+		/// <summary>The request runs in the background; its answer shows from the frame after it arrives.</summary>
 		public WWW(string url)
+		{
+			request = Task.Run(() => Fetch(url));
+			inFlight.Add(this);
+		}
+
+		void Fetch(string url)
 		{
 			try
 			{
@@ -214,15 +225,27 @@ namespace UnityEngine
 			{
 				Exception inner = e;
 				while (inner.InnerException != null) inner = inner.InnerException;
-				failure = e is TaskCanceledException ? "Request timed out" : inner.Message;
+				failure = inner.Message;
 				if (string.IsNullOrEmpty(failure)) failure = e.GetType().Name;
 			}
 		}
 
-		public bool isDone { get { return Host.frame >= doneFrame; } }
+		/// <summary>
+		/// At the start of each frame: while requests are in flight, waits up to the frame's 0.02 s of real time
+		/// for them, so simulated time keeps pace with the real wait; those that have arrived are done.
+		/// </summary>
+		internal static void Wait()
+		{
+			if (inFlight.Count == 0) return;
+			Task.WaitAll(inFlight.ConvertAll(w => w.request).ToArray(), 20);
+			foreach (WWW w in inFlight.FindAll(w => w.request.IsCompleted)) w.done = true;
+			inFlight.RemoveAll(w => w.done);
+		}
+
+		public bool isDone { get { return done; } }
 		/// <summary>Null on success and while not done.</summary>
-		public string error { get { return isDone ? failure : null; } }
-		public string text { get { return isDone ? result : ""; } }
+		public string error { get { return done ? failure : null; } }
+		public string text { get { return done ? result : ""; } }
 	}
 
 	public class YieldInstruction
