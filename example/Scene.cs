@@ -340,6 +340,8 @@ public static class Scene
 		PlayerController pc = player.AddComponent<PlayerController>();
 		pc.cameraTarget = Obj("CameraTarget", world).transform;
 		pc.camDist = 5;
+		pc.MaxSpeed = 20;
+		pc.IncreaseSpeed = true;
 		Player pl = player.AddComponent<Player>();
 		pl.Characters = new[] { Obj("Character0", player).transform, Obj("Character1", player).transform };
 		gameManager.Player = pl;

@@ -10,7 +10,7 @@ using Xunit;
 
 public class DifficultyTests : GameTest
 {
-	const string TwoLevels = "<DifficultySettings><Level name=\"Warm\" startDistance=\"0\"><PlayerSettings MaxSpeed=\"20\"/>"
+	const string TwoLevels = "<DifficultySettings><Level name=\"Warm\" startDistance=\"0\"><PlayerSettings MaxSpeed=\"22\"/>"
 		+ "<PlayerCategory trippingEnabled=\"false\"/></Level><Level name=\"Hot\" startDistance=\"40\"><PlayerSettings MaxSpeed=\"25\"/>"
 		+ "<PlayerCategory trippingEnabled=\"true\"/></Level></DifficultySettings>";
 
@@ -144,9 +144,12 @@ public class DifficultyTests : GameTest
 		GameManager.Instance.RunInAutoMode = true;
 		Run("tap PlayGameClicked", "frames 40", "tap StartClicked", "frames 50");
 		Assert.Equal("Warm", difficulty.currentLevel.LevelName);
+		// The run starts at 20 and speeds up to its first level's MaxSpeed, then to the next level's.
+		Assert.Equal(22, GameManager.Instance.PlayerController.Speed);
 		Run("frames 100");
 		Assert.True(GameManager.Instance.PlayerController.DistanceTravelled > 40);
 		Assert.Equal("Hot", difficulty.currentLevel.LevelName);
+		Assert.Equal(25, GameManager.Instance.PlayerController.Speed);
 		Assert.True(SegmentsGenerator.Instance.CurrentPlayerCategory.trippingEnabled);
 	}
 }

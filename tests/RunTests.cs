@@ -179,7 +179,7 @@ public class RunTests : GameTest
 		Assert.Equal(1, TripHandlerScript.Instance.TripCount);
 		Assert.True(Hud.dustObject.activeSelf);
 		// The turning segment's DisableTrippingTrigger: the right swipe there only turns.
-		Run("frames 24", "swipe up", "frames 17", "swipe down", "frames 140", "swipe right", "frames 30");
+		Run("frames 19", "swipe up", "frames 14", "swipe down", "frames 112", "swipe right", "frames 24");
 		Assert.True(Pos.x > 15);
 		Assert.Equal(1, TripHandlerScript.Instance.TripCount);
 		Assert.Equal("Running", State);
