@@ -33,6 +33,11 @@ public class LoadingManager : MonoBehaviour {
         {
            Debug.Log("LoadingManager::Awake: "+Time.time);   
         }
+        // The start cancels every local notification; the quit schedules them again.
+        void OnApplicationQuit()
+        {
+                PluginsManager.ScheduleLocalNotifications();
+        }
            /// <summary>
            /// Reads the pro flag from PlayerPrefs, resets every ad slot to NA, starts the plugins
            /// and then the menus; it also logs the first app open once.

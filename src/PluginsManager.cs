@@ -29,6 +29,10 @@ public static class PluginsManager
 	public static bool testingLocalNotficationToSchedual;
 	public static bool allMsgAfterOneMin;
 
+	// The reminders scheduled when the game quits, with their normal delays in seconds.
+	static readonly string[] reminders = { "Your run is waiting: come back and beat your best!", "New objectives are waiting for you.", "Your coins can buy something new in the store." };
+	static readonly int[] reminderDelays = { 86400, 259200, 604800 };
+
 	static bool playHavenDefaultCached;
 	static bool playHavenDeathCached;
 
@@ -241,6 +245,21 @@ public static class PluginsManager
 	public static void CancelAllLocalNotifications()
 	{
 		Debug.Log("LocalNotifications: all cancelled");
+	}
+
+	/// <summary>
+	/// Schedules the reminders when the game quits. The test switch: the first one, a minute later.
+	/// The "all" switch follows its flag's name rather than its button's caption ("1 Hour. All"):
+	/// every reminder, each a minute later. Neither: every reminder at its normal delay.
+	/// </summary>
+	public static void ScheduleLocalNotifications()
+	{
+		int count = testingLocalNotficationToSchedual ? 1 : reminders.Length;
+		for(int i = 0; i < count; i++)
+		{
+			int delay = testingLocalNotficationToSchedual || allMsgAfterOneMin ? 60 : reminderDelays[i];
+			Debug.Log("LocalNotifications: scheduled in " + delay + " s: " + reminders[i]);
+		}
 	}
 
 	public static void NextPeer_Initialize()

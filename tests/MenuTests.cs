@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -56,6 +58,26 @@ public class MenuTests : GameTest
 		Assert.False(PluginsManager.allMsgAfterOneMin || PluginsManager.testingLocalNotficationToSchedual);
 		Run("gui DeletePrefs");
 		Assert.False(PlayerPrefs.HasKey("Coins"));
+	}
+
+	// The delays of the reminders scheduled at quit after the main menu's button.
+	string[] DelaysScheduledAtQuit(string button)
+	{
+		StringWriter log = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		Run("gui " + button);
+		Restart();
+		Console.SetError(error);
+		return Regex.Matches(log.ToString(), @"LocalNotifications: scheduled in (\d+) s").Select(m => m.Groups[1].Value).ToArray();
+	}
+
+	[Fact]
+	public void TheNotificationSwitchesScheduleTheRemindersAtQuit()
+	{
+		Assert.Equal(new[] { "60" }, DelaysScheduledAtQuit("1 Min. Test\\nNotification"));
+		Assert.Equal(new[] { "60", "60", "60" }, DelaysScheduledAtQuit("1 Hour. All\\nNotification"));
+		Assert.Equal(new[] { "86400", "259200", "604800" }, DelaysScheduledAtQuit("Normal\\nNotification"));
 	}
 
 	[Fact]
