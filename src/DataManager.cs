@@ -414,8 +414,9 @@ public class DataManager : MonoBehaviour
 		{
 			if(!Spend(price))
 			{
-				// The store saved the clicked character already; put back the one in use.
+				// The store saved the clicked character and set its speed already; put back the one in use.
 				PlayerPrefs.SetInt("CurrentChar", (int)currentCharacter);
+				PlayerController.instance.SpeedMultiplier = currentCharacter == PlayerCharacters.Character3 ? 1.5f : 1f;
 				return;
 			}
 			charactersOwned[(int)character] = true;

@@ -129,8 +129,9 @@ public class MenuTests : GameTest
 		Assert.Contains("Character1/Status: Active", Show());
 		Assert.Equal(PlayerCharacters.Character0, Data.currentCharacter);
 
-		Run("tap CharacterClicked 2");
+		Run("tap CharacterClicked 3");
 		Assert.Contains("PopUp/Message: You don't have enough coins, get more?", Show());
+		Assert.Equal(1f, PlayerController.instance.SpeedMultiplier);
 		Assert.Equal(1000, Data.GetTotalCoins());
 		Run("tap YesClicked", "frames 40");
 		Assert.Equal(MenuStates.MoreCoins, MenuState);
