@@ -181,7 +181,7 @@ public class DataManager : MonoBehaviour
 	/// </summary>
 	public void DecreaseCoins(int amount)
 	{
-		SetCoins(coins - amount);
+		SetCoins(Math.Max(0, coins - amount));
 	}
 
 	void SetCoins(int value)

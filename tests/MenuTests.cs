@@ -50,6 +50,8 @@ public class MenuTests : GameTest
 		Console.SetError(error);
 		Assert.Contains("FormatException", log.ToString());
 		Assert.Equal(500, Data.GetTotalCoins());
+		Run("type 1000", "gui Dec Coins");
+		Assert.Equal(0, Data.GetTotalCoins());
 		Run("gui Send Request", "gui Get Request", "tap BackBtnClicked", "gui 1 Min. Test\\nNotification");
 		Assert.True(PluginsManager.testingLocalNotficationToSchedual);
 		Run("gui 1 Hour. All\\nNotification");
