@@ -238,8 +238,7 @@ public static class PluginsManager
 	public static void RequestPackage()
 	{
 		Debug.Log("Store: product request");
-		// The billing stand-in knows its products: the one-off package is there at once.
-		ninjaceleratePackageHasBeenGet = true;
+		ninjaceleratePackageHasBeenGet = Billing.RequestProduct(GameManager.Instance.indexOfNinjacelerator);
 	}
 
 	public static void CancelAllLocalNotifications()

@@ -19,6 +19,15 @@ public static class Billing
 	}
 
 	/// <summary>
+	/// Asks for the product's details; true when the store knows it, and it knows every product asked for.
+	/// </summary>
+	public static bool RequestProduct(string productId)
+	{
+		Debug.Log("Billing: product request for " + productId);
+		return true;
+	}
+
+	/// <summary>
 	/// Tests only: makes later purchases answer paid (true) or unpaid (false).
 	/// </summary>
 	public static void AnswerPaidForTests(bool paid)
