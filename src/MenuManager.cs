@@ -110,9 +110,14 @@ public class MenuManager : StateImplementor
 		IntializeStates();
 		
 		Menu[] menus = (Transform.FindObjectsOfType(typeof(Menu)) as Menu[]);
-		foreach(Menu m in menus)
+		// The outer loop repeats the inner one, so each menu gets InitializeMenu once for every
+		// menu found, for example 3 menus get 3 calls each.
+		for(int i = 0; i<menus.Length ; ++i)
 		{
-			m.gameObject.SendMessage("InitializeMenu", SendMessageOptions.DontRequireReceiver);
+			foreach(Menu m in menus)
+			{
+				m.gameObject.SendMessage("InitializeMenu", SendMessageOptions.DontRequireReceiver);
+			}
 		}
 		DataManager .Instance.SwitchCharacter (DataManager.Instance.currentCharacter);
 		}

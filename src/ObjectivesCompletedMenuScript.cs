@@ -139,7 +139,6 @@ public class ObjectivesCompletedMenuScript : Menu
 		// AllObjectives.
 		for(int i=0;i<RecentAchievments.Length;i++)
 		{
-			AllObjectives[i].gameObject.SetActiveRecursively(true);
 			AllObjectives[i].SetValue(true,string.Empty,RecentAchievments[i].Description);
 		}
 		
