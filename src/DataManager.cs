@@ -181,7 +181,7 @@ public class DataManager : MonoBehaviour
 	/// </summary>
 	public void DecreaseCoins(int amount)
 	{
-		SetCoins(coins - amount);
+		SetCoins(Math.Max(0, coins - amount));
 	}
 
 	void SetCoins(int value)
@@ -414,8 +414,9 @@ public class DataManager : MonoBehaviour
 		{
 			if(!Spend(price))
 			{
-				// The store saved the clicked character already; put back the one in use.
+				// The store saved the clicked character and set its speed already; put back the one in use.
 				PlayerPrefs.SetInt("CurrentChar", (int)currentCharacter);
+				PlayerController.instance.SpeedMultiplier = currentCharacter == PlayerCharacters.Character3 ? 1.5f : 1f;
 				return;
 			}
 			charactersOwned[(int)character] = true;

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +50,8 @@ public class MenuTests : GameTest
 		Console.SetError(error);
 		Assert.Contains("FormatException", log.ToString());
 		Assert.Equal(500, Data.GetTotalCoins());
+		Run("type 1000", "gui Dec Coins");
+		Assert.Equal(0, Data.GetTotalCoins());
 		Run("gui Send Request", "gui Get Request", "tap BackBtnClicked", "gui 1 Min. Test\\nNotification");
 		Assert.True(PluginsManager.testingLocalNotficationToSchedual);
 		Run("gui 1 Hour. All\\nNotification");
@@ -56,6 +60,26 @@ public class MenuTests : GameTest
 		Assert.False(PluginsManager.allMsgAfterOneMin || PluginsManager.testingLocalNotficationToSchedual);
 		Run("gui DeletePrefs");
 		Assert.False(PlayerPrefs.HasKey("Coins"));
+	}
+
+	// The delays of the reminders scheduled at quit after the main menu's button.
+	string[] DelaysScheduledAtQuit(string button)
+	{
+		StringWriter log = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		Run("gui " + button);
+		Restart();
+		Console.SetError(error);
+		return Regex.Matches(log.ToString(), @"LocalNotifications: scheduled in (\d+) s").Select(m => m.Groups[1].Value).ToArray();
+	}
+
+	[Fact]
+	public void TheNotificationSwitchesScheduleTheRemindersAtQuit()
+	{
+		Assert.Equal(new[] { "60" }, DelaysScheduledAtQuit("1 Min. Test\\nNotification"));
+		Assert.Equal(new[] { "60", "60", "60" }, DelaysScheduledAtQuit("1 Hour. All\\nNotification"));
+		Assert.Equal(new[] { "86400", "259200", "604800" }, DelaysScheduledAtQuit("Normal\\nNotification"));
 	}
 
 	[Fact]
@@ -107,8 +131,9 @@ public class MenuTests : GameTest
 		Assert.Contains("Character1/Status: Active", Show());
 		Assert.Equal(PlayerCharacters.Character0, Data.currentCharacter);
 
-		Run("tap CharacterClicked 2");
+		Run("tap CharacterClicked 3");
 		Assert.Contains("PopUp/Message: You don't have enough coins, get more?", Show());
+		Assert.Equal(1f, PlayerController.instance.SpeedMultiplier);
 		Assert.Equal(1000, Data.GetTotalCoins());
 		Run("tap YesClicked", "frames 40");
 		Assert.Equal(MenuStates.MoreCoins, MenuState);
