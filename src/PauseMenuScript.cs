@@ -31,6 +31,7 @@ public class PauseMenuScript : TweenedMenu
 	void RestartClicked()
 	{
 		DataManager.Instance.Play_ButtonClickSound();
+		PowerUpsManager.Instance.ClearAll();
 		GameManager.Instance.UnpauseGame();
 		DataManager.Instance.isGameWasResumed = false;
 		MenuManager.Instance.ShowPreviousMenu();

@@ -143,6 +143,10 @@ public class RunTests : GameTest
 		Assert.Equal(at.z + 4, Pos.z, 3);
 		Assert.Equal(distance + 4, Runner.DistanceTravelled, 3);
 
+		// Restart begins a new run without the power-ups of this one.
+		PowerUpsManager.Instance.PickedPowerUp(PowerUpTypes.TurboRun, 10);
+		Run("tap PauseClicked", "tap RestartClicked");
+		Assert.False(PowerUpsManager.Instance.IsBoostActivated);
 		Run("tap PauseClicked", "frames 30", "tap MainMenuClicked");
 		Assert.Equal(MenuStates.MainMenu, MenuState);
 		Assert.Equal("showingMainMenu", GameManager.Instance.currentState.Name);
