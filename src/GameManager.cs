@@ -90,6 +90,7 @@ public class GameManager : StateImplementor
 	{
 		bool tutorial = DataManager.Instance.isTutorialOn;
 		coinsCollected = 0;
+		DataManager.Instance.ResetGame();
 		DataForAchievementsProgress.Reset();
 		HighScoreWasAchived = false;
 		AchievementManager.Instance.ClearRecentAchievments();

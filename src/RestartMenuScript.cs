@@ -309,7 +309,6 @@ public class RestartMenuScript : Menu
         {
             DebugInfo = "RunAgainClicked";
             DataManager.Instance.Play_ButtonClickSound();
-            DataManager.Instance.ResetGame();
             MenuManager.Instance.currentMenuState = MenuStates.PreGameBoostMenu;
         }
     }

@@ -129,6 +129,8 @@ public class DeathTests : GameTest
 		Assert.Equal(MenuStates.RestartMenu, MenuState);
 		Assert.True(Number("RunDistance") > 85);
 		Assert.Equal("8", Value("CanPurchaseLabel"));
+		Run("tap RunAgainClicked", "frames 30", "tap BackBtnClicked", "frames 30");
+		Assert.Equal("Fell off the path", Value("DeathDetail"));
 		RunAgain("frames 120");
 		Assert.Equal("500", Value("Price"));
 	}
