@@ -477,6 +477,14 @@ public static class Scene
 		}
 		for (int i = 0; i < objects.Count; i += 4)
 			s.AppendLine((i == 0 ? "props: " : "       ") + string.Join("  ", objects.Skip(i).Take(4)));
+		// The variable-height segments: the raised platform's position, the fill gap's position and height.
+		foreach (VariableHeightSegment v in UnityEngine.Object.FindObjectsOfType(typeof(VariableHeightSegment)) as VariableHeightSegment[])
+		{
+			Vector3 p = v.objectsToBeMoved[0].position, g = v.adjustableFillGap.transform.position;
+			s.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+				"raised: {0} platform ({1:0.0}, {2:0.0}, {3:0.0})  fill gap ({4:0.0}, {5:0.0}, {6:0.0}) height {7:0.0}",
+				v.name, p.x, p.y, p.z, g.x, g.y, g.z, v.adjustableFillGap.transform.localScale.y));
+		}
 		return s.ToString();
 	}
 

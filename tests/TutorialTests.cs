@@ -185,6 +185,7 @@ public class TutorialTests : GameTest
 			Assert.Equal(2, gap.localScale.y);
 			Assert.Equal(1, gap.localPosition.y);
 		}
+		Assert.Contains("raised: RaisedSeg2 platform (-50.0, 2.0, 118.0)  fill gap (-50.0, 1.0, 124.0) height 2.0", Show());
 
 		// the point ahead of an item is at the height variation of the moment
 		VariableHeightSegment raised = GameObject.Find("RaisedSeg1").GetComponent<VariableHeightSegment>();
