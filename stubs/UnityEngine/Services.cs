@@ -201,22 +201,22 @@ namespace UnityEngine
 		/// <summary>The request runs in the background; its answer shows from the frame after it arrives.</summary>
 		public WWW(string url)
 		{
-			request = Task.Run(() => Fetch(url));
+			request = Fetch(url);
 			inFlight.Add(this);
 		}
 
-		void Fetch(string url)
+		async Task Fetch(string url)
 		{
 			try
 			{
 				if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 				{
-					result = File.ReadAllText(new Uri(url).LocalPath);
+					result = await File.ReadAllTextAsync(new Uri(url).LocalPath);
 					return;
 				}
-				using (HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult())
+				using (HttpResponseMessage response = await client.GetAsync(url))
 				{
-					string body = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+					string body = await response.Content.ReadAsStringAsync();
 					if (response.IsSuccessStatusCode) result = body;
 					else failure = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
