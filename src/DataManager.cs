@@ -284,7 +284,7 @@ public class DataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears what belongs to one run, when a new run starts from the restart or pause menu.
+	/// Clears what belongs to one run, when a new run starts (GameManager.StartLevel).
 	/// </summary>
 	public void ResetGame()
 	{
