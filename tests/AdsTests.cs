@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using ChartboostSDK;
 using UnityEngine;
@@ -8,23 +7,6 @@ using Xunit;
 public class AdsTests : GameTest
 {
 	const string AllCached = "Cached Status:\\nCBDefaultCached\\nCBDeath:True\\nPHDeafult:Cached\\nPHDeath:True\\nRM:Cached";
-
-	/// <summary>What the action wrote: the logs and the screen.</summary>
-	static string Log(Action action)
-	{
-		TextWriter error = Console.Error, output = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetError(error); Console.SetOut(output); }
-		return log.ToString();
-	}
-
-	string Log(params string[] commands)
-	{
-		return Log(() => Run(commands));
-	}
 
 	static int Count(string text, string part)
 	{

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -109,23 +108,16 @@ public class DifficultyTests : GameTest
 		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
 		silent.Start();
 		PlayerPrefs.SetString("SettingsUrl", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/settings.xml");
-		StringWriter log = new StringWriter();
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		try
+		string log = Log(() =>
 		{
 			Restart();
 			Run("frames 350");
 			Assert.False(LoadingManager.instance.IsLoadingDone);
 			Run("frames 50");
-		}
-		finally
-		{
-			Console.SetError(error);
-			silent.Stop();
-		}
-		Assert.Contains("Going To apply default setting on time out", log.ToString());
-		Assert.Equal(1, log.ToString().Split('\n').Count(l => l.Contains("LOADING DEFAULTS")));
+		});
+		silent.Stop();
+		Assert.Contains("Going To apply default setting on time out", log);
+		Assert.Equal(1, log.Split('\n').Count(l => l.Contains("LOADING DEFAULTS")));
 		Assert.Equal("Easy", DifficultyManager.Instance.currentLevel.LevelName);
 		Assert.Equal(MenuStates.MainMenu, MenuState);
 	}

@@ -36,6 +36,23 @@ public abstract class GameTest : IDisposable
 			Program.Run(command);
 	}
 
+	/// <summary>What the action wrote: the logs and the screen.</summary>
+	protected static string Log(Action action)
+	{
+		TextWriter error = Console.Error, output = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetError(error); Console.SetOut(output); }
+		return log.ToString();
+	}
+
+	protected string Log(params string[] commands)
+	{
+		return Log(() => Run(commands));
+	}
+
 	protected string Show()
 	{
 		return Scene.Show();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -43,12 +42,7 @@ public class MenuTests : GameTest
 		Run("tap StatsClicked", "frames 40", "type 200", "gui Dec Coins");
 		Assert.Equal(500, Data.GetTotalCoins());
 		Assert.Contains("StatsMenu/TotalCoins: 500", Show());
-		StringWriter log = new StringWriter();
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		Run("type", "gui Inc Coins");
-		Console.SetError(error);
-		Assert.Contains("FormatException", log.ToString());
+		Assert.Contains("FormatException", Log("type", "gui Inc Coins"));
 		Assert.Equal(500, Data.GetTotalCoins());
 		Run("type 1000", "gui Dec Coins");
 		Assert.Equal(0, Data.GetTotalCoins());
@@ -65,13 +59,8 @@ public class MenuTests : GameTest
 	// The delays of the reminders scheduled at quit after the main menu's button.
 	string[] DelaysScheduledAtQuit(string button)
 	{
-		StringWriter log = new StringWriter();
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		Run("gui " + button);
-		Restart();
-		Console.SetError(error);
-		return Regex.Matches(log.ToString(), @"LocalNotifications: scheduled in (\d+) s").Select(m => m.Groups[1].Value).ToArray();
+		string log = Log(() => { Run("gui " + button); Restart(); });
+		return Regex.Matches(log, @"LocalNotifications: scheduled in (\d+) s").Select(m => m.Groups[1].Value).ToArray();
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 public class StartTests : GameTest
@@ -7,13 +6,9 @@ public class StartTests : GameTest
 	[Fact]
 	public void StartShowsTheMainMenuWithItsDebugButtons()
 	{
-		StringWriter log = new StringWriter();
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		Start();
-		Console.SetError(error);
-		Assert.DoesNotContain("already exists", log.ToString());
-		Assert.DoesNotContain("EXCEPTION", log.ToString());
+		string log = Log(Start);
+		Assert.DoesNotContain("already exists", log);
+		Assert.DoesNotContain("EXCEPTION", log);
 		string screen = Show();
 		Assert.Equal(MenuStates.MainMenu, MenuState);
 		Assert.Equal("showingMainMenu", GameManager.Instance.currentState.Name);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -44,22 +43,6 @@ public class TutorialTests : GameTest
 				seen.Add("Skip");
 		}
 		return seen;
-	}
-
-	string Logged(params string[] commands)
-	{
-		TextWriter error = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try
-		{
-			Run(commands);
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
-		return log.ToString();
 	}
 
 	[Fact]
@@ -146,7 +129,7 @@ public class TutorialTests : GameTest
 		Run("tap BackBtnClicked", "frames 40");
 		Assert.Equal(MenuStates.MainMenu, MenuState);
 
-		string log = Logged("tap PlayGameClicked", "frames 200");
+		string log = Log("tap PlayGameClicked", "frames 200");
 		Assert.Equal("playingTutorial", GameManager.Instance.currentState.Name);
 		Assert.Contains("Flurry: TutorialTurnsComplete_reactivated", log);
 	}
@@ -157,7 +140,7 @@ public class TutorialTests : GameTest
 		// Lesson4 (EndTurnLesson, at z = 56) logs TutorialTurnsComplete when it plays
 		BoxCollider box = GameObject.Find("Lesson4").GetComponent<BoxCollider>();
 		box.center = new Vector3(0, 0, -4);
-		string log = Logged("tap PlayGameClicked", "frames 220");
+		string log = Log("tap PlayGameClicked", "frames 220");
 		Assert.True(Runner.position.z > 62);
 		Assert.Contains("Illegal Trigger Enter avoided!", log);
 		Assert.DoesNotContain("Flurry: TutorialTurnsComplete", log);
@@ -165,10 +148,10 @@ public class TutorialTests : GameTest
 		// the rejected entry did not use the lesson up
 		box.center = Vector3.zero;
 		Runner.position = new Vector3(-50, 1, 44);
-		Assert.Contains("Flurry: TutorialTurnsComplete", Logged("frames 50"));
+		Assert.Contains("Flurry: TutorialTurnsComplete", Log("frames 50"));
 
 		Runner.position = new Vector3(-50, 1, 44);
-		log = Logged("frames 50");
+		log = Log("frames 50");
 		Assert.True(Runner.position.z > 62);
 		Assert.DoesNotContain("Flurry: TutorialTurnsComplete", log);
 	}
