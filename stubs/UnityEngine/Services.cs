@@ -185,8 +185,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Does the request in the constructor (http(s) with a 5 s timeout, file:// read), so it is done at once;
-	/// yielded in a coroutine it resumes next frame. Never throws: failures set error.
+	/// The request (http(s), or a file:// read) starts in the constructor; yielded in a coroutine it resumes
+	/// once done. Never throws: failures set error.
 	/// </summary>
 	public class WWW
 	{
