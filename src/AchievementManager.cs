@@ -413,6 +413,7 @@ public class AchievementManager : MonoBehaviour
 		// Remember that the player earned this achievement during this run
 		achievedInRecentRun.Add (achievement);
 		achievemntWasEarned = true;
+		numberOfAchievementsUnlocked++;
 		
 		// Runs once per earned achievement, so several earned in one check trigger several
 		// multiplier updates.

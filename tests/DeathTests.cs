@@ -223,5 +223,7 @@ public class DeathTests : GameTest
 		Assert.Equal(MenuStates.RestartMenu, MenuState);
 		Assert.Equal("Tripped and got caught", Value("DeathDetail"));
 		Assert.Equal("2x", Value("Multiplier"));
+		Restart();
+		Assert.Equal(1, PlayerPrefs.GetInt("NumberOfAchievements"));
 	}
 }
