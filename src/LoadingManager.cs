@@ -137,6 +137,7 @@ public class LoadingManager : MonoBehaviour {
                 if(!isXmlDownloaded)
                 {
                         Debug.Log("Going To apply default setting on time out");
+                        loadingTimedOut=true;
                         LoadDefaultValues();
                 }
         }
@@ -237,9 +238,8 @@ public class LoadingManager : MonoBehaviour {
                         if(www.text!=string.Empty)
                         {
                                 try{
-                                        // loadingTimedOut is set only on this success path, so it
-                                        // stops a second server load but does not stop the
-                                        // defaults from overwriting it.
+                                        // loadingTimedOut is set by the timeout and by this success
+                                        // path, so a late answer or a second one is not applied.
                                         if(!loadingTimedOut){
                                                 DifficultyManager.Instance.LoadSettings((www.text),DifficultyManager.SettingsSourceType.WebServer);
                                                 PlayerPrefs.SetString ("SettingsUrl", xmlURL);

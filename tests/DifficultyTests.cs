@@ -102,9 +102,9 @@ public class DifficultyTests : GameTest
 	}
 
 	[Fact]
-	public void ASavedUrlWhoseServerNeverAnswersTimesOutToTheDefaultsOnce()
+	public void ASavedUrlWhoseServerAnswersTooLateTimesOutToTheDefaultsOnce()
 	{
-		// Accepts connections (its backlog) and never answers.
+		// Accepts connections (its backlog) and answers only after the timeout.
 		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
 		silent.Start();
 		PlayerPrefs.SetString("SettingsUrl", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/settings.xml");
@@ -115,10 +115,17 @@ public class DifficultyTests : GameTest
 			Assert.False(LoadingManager.instance.IsLoadingDone);
 			Run("frames 50");
 		});
+		using (TcpClient late = silent.AcceptTcpClient())
+		{
+			byte[] answer = Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + TwoLevels.Length + "\r\n\r\n" + TwoLevels);
+			late.GetStream().Write(answer, 0, answer.Length);
+			Run("frames 20");
+		}
 		silent.Stop();
 		Assert.Contains("Going To apply default setting on time out", log);
 		Assert.Equal(1, log.Split('\n').Count(l => l.Contains("LOADING DEFAULTS")));
 		Assert.Equal("Easy", DifficultyManager.Instance.currentLevel.LevelName);
+		Assert.Equal(DifficultyManager.SettingsSourceType.Default, DifficultyManager.Instance.currSource);
 		Assert.Equal(MenuStates.MainMenu, MenuState);
 	}
 
