@@ -64,6 +64,8 @@ public static class Program
 			Host.keys.Clear();
 			if (rest == "space")
 				Host.keys.Add(KeyCode.Space);
+			if (rest == "left" || rest == "right")
+				Host.keys.Add(rest == "left" ? KeyCode.LeftArrow : KeyCode.RightArrow);
 			break;
 		default:
 			Console.WriteLine("unknown command: " + line);

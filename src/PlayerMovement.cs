@@ -29,6 +29,7 @@ public class PlayerMovement : MonoBehaviour
         // Rounding to two decimals keeps sensor changes below 0.01 from counting as movement. For
         // example, 0.1234 becomes 0.12.
         deviceTiltX = Mathf.Round(Input.acceleration.x * 100.0f)/100.0f; 
+        targetPosition = transform.position;
     
     
         if(!Mathf.Approximately(0.0f, lastTiltX - deviceTiltX))
@@ -44,20 +45,21 @@ public class PlayerMovement : MonoBehaviour
         debugMsg1 = "AccelX: " + deviceTiltX + ", forward: " + transform.forward;
         if(!isPaused)
         {
-            // Forward motion is scaled by deltaTime (20 units per second). Gravity and jump are
-            // added as fixed offsets each frame.
+            // Forward motion (20 units per second), gravity and jump are scaled by deltaTime; the
+            // tilt's sideways shift is added once, in the frame the tilt changed.
             moveDir = transform.forward * Time.deltaTime * speed;
-            moveDir += new Vector3(0.0f, gravity, 0.0f);
+            moveDir += new Vector3(0.0f, gravity, 0.0f) * Time.deltaTime;
+            moveDir += targetPosition - transform.position;
             
             if(controller.isGrounded && Input.GetKey(KeyCode.Space))
             {
-                moveDir += new Vector3(0.0f, jumpForce, 0.0f);
+                moveDir += new Vector3(0.0f, jumpForce, 0.0f) * Time.deltaTime;
             }
             
-            // GetKey is true every frame while held, so holding an arrow keeps turning 90 degrees
-            // each frame.
-            if(Input.GetKey(KeyCode.LeftArrow)){ transform.forward = -transform.right;}
-            if(Input.GetKey(KeyCode.RightArrow)){transform.forward = transform.right;}
+            // GetKeyDown is true only in the frame the key goes down, so one press turns 90 degrees
+            // once.
+            if(Input.GetKeyDown(KeyCode.LeftArrow)){ transform.forward = -transform.right;}
+            if(Input.GetKeyDown(KeyCode.RightArrow)){transform.forward = transform.right;}
             if(controller != null) 
             {
                 controller.Move(moveDir);

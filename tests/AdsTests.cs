@@ -109,6 +109,12 @@ public class AdsTests : GameTest
 		Assert.Contains("AccelX: 0.25", screen);
 		Run("gui Pause", "frames 10");
 		Assert.Contains("Mover (-195.0, 1.0, 8.4) 0.0", Show());
+		// A tilt change moves it sideways once; a jump is 50 up against 10 down, a second each.
+		Run("tilt 0.5", "key space");
+		Assert.Contains("Mover (-195.3, 1.8, 9.2) 0.0", Show());
+		// Held, an arrow key turns it once.
+		Run("key left", "frames 3");
+		Assert.Contains("Mover (-196.5, 1.0, 9.6) 270.0", Show());
 	}
 
 	[Fact]

@@ -15,9 +15,10 @@ namespace UnityEngine
 		internal static int frame;
 		internal static double time;
 
-		/// <summary>Input state read by Input.acceleration and Input.GetKey.</summary>
+		/// <summary>Input state read by Input.acceleration, Input.GetKey and Input.GetKeyDown.</summary>
 		public static Vector3 acceleration;
 		public static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> keysLastFrame = new HashSet<KeyCode>();
 
 		/// <summary>What the last OnGUI pass drew (a TextField/TextArea counts as a label of its text).</summary>
 		public static List<string> guiLabels = new List<string>();
@@ -63,6 +64,7 @@ namespace UnityEngine
 			pressesNow.Clear();
 
 			DestroyQueued();
+			keysLastFrame = new HashSet<KeyCode>(keys);
 		}
 
 		public static void Frames(int n)
@@ -101,6 +103,7 @@ namespace UnityEngine
 			textsQueued.Clear();
 			acceleration = Vector3.zero;
 			keys.Clear();
+			keysLastFrame.Clear();
 			Random.Reseed();
 			PlayerPrefs.Load();
 		}

@@ -34,6 +34,7 @@ namespace UnityEngine
 	{
 		public static Vector3 acceleration { get { return Host.acceleration; } }
 		public static bool GetKey(KeyCode key) { return Host.keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return Host.keys.Contains(key) && !Host.keysLastFrame.Contains(key); }
 	}
 
 	public enum KeyCode
