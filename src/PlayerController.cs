@@ -620,14 +620,12 @@ public class PlayerController : MonoBehaviour
                     Debug.LogError("kjhkh");
                     wantedSpeed += acceleration ;
                 }
-                if ( Speed != wantedSpeed )
+                // Speed eases toward wantedSpeed * SpeedMultiplier. The Speed setter also scales the
+                // run animation.
+                if ( Speed != wantedSpeed * SpeedMultiplier )
                 {
-                    Speed = Mathf.Lerp( Speed , wantedSpeed , speedDamping * Time.deltaTime );
+                    Speed = Mathf.Lerp( Speed , wantedSpeed * SpeedMultiplier , speedDamping * Time.deltaTime );
                 }
-
-                // The assignment below overrides the Lerp above, so Speed always ends as
-                // wantedSpeed * SpeedMultiplier. The Speed setter also scales the run animation.
-                Speed = wantedSpeed * SpeedMultiplier;
             }
 
             // When a turn is armed, the runner keeps moving until it passes turnCenter along its

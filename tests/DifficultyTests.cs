@@ -143,12 +143,12 @@ public class DifficultyTests : GameTest
 		GameManager.Instance.RunInAutoMode = true;
 		Run("tap PlayGameClicked", "frames 40", "tap StartClicked", "frames 50");
 		Assert.Equal("Warm", difficulty.currentLevel.LevelName);
-		// The run starts at 20 and speeds up to its first level's MaxSpeed, then to the next level's.
-		Assert.Equal(22, GameManager.Instance.PlayerController.Speed);
+		// The run starts at 20 and eases up to its first level's MaxSpeed, then to the next level's.
+		Assert.InRange(GameManager.Instance.PlayerController.Speed, 21.5f, 22);
 		Run("frames 100");
 		Assert.True(GameManager.Instance.PlayerController.DistanceTravelled > 40);
 		Assert.Equal("Hot", difficulty.currentLevel.LevelName);
-		Assert.Equal(25, GameManager.Instance.PlayerController.Speed);
+		Assert.InRange(GameManager.Instance.PlayerController.Speed, 24.5f, 25);
 		Assert.True(SegmentsGenerator.Instance.CurrentPlayerCategory.trippingEnabled);
 	}
 }

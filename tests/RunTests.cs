@@ -205,10 +205,13 @@ public class RunTests : GameTest
 		Assert.True(p.IsBoostActivated);
 		Assert.Equal(40, Runner.Speed);
 		Run("frames 30");
-		// The warning, 1.5 s before the end, halves the turbo speed.
-		Assert.Equal(20, Runner.Speed);
+		// The warning, 1.5 s before the end, halves the turbo's wanted speed: the runner eases down.
+		float easing = Runner.Speed;
+		Assert.InRange(easing, 21, 39);
+		Run("frames 10");
+		Assert.True(Runner.Speed < easing);
 		Assert.True(p.IsBoostActivated);
-		Run("frames 70");
+		Run("frames 60");
 		Assert.False(p.IsBoostActivated);
 		Assert.False(Hud.boostSprite.activeSelf);
 		Assert.Equal(20, Runner.Speed);
