@@ -426,10 +426,9 @@ public class PlayerController : MonoBehaviour
         {
             if (DistanceTravelled > 1 && DistanceTravelled < 1000)
             {
-                // Milestones are only shown when the integer distance exactly equals the next
-                // target. One physics step can cover more than a metre at high speed, so a
-                // milestone can be skipped, and after a skip nextMilestone never advances.
-                if ((int)DistanceTravelled == nextMilestone)
+                // A milestone is shown in the step that reaches or passes the next target, even when
+                // one physics step covers more than a metre at high speed.
+                if ((int)DistanceTravelled >= nextMilestone)
                 {
                     MenuManager.Instance.hudRef.ShowAchievmentMsg(((int)DistanceTravelled) + "m");
                     // Below 1000 m milestones fall every 250 (250, 500, 750, 1000). From 1000 m on
@@ -439,7 +438,7 @@ public class PlayerController : MonoBehaviour
             }
             else if (DistanceTravelled >= 1000)
             {
-                if ((int)DistanceTravelled == nextMilestone)
+                if ((int)DistanceTravelled >= nextMilestone)
                 {
                     MenuManager.Instance.hudRef.ShowAchievmentMsg(((int)DistanceTravelled) + "m");
                     nextMilestone += 500;
@@ -506,7 +505,7 @@ public class PlayerController : MonoBehaviour
             // along z makes right lie along x, so only currentSegmentCenter.x survives and z
             // becomes 0.
             Vector3 currentCenter = new Vector3( currentSegmentCenter.x * Mathf.Abs( transform.right.x ) , 0 , currentSegmentCenter.z * Mathf.Abs( transform.right.z ) );
-            if (player.currentState != null && player.currentState.Name == "StartingRunOnWall" && player.currentState.Name == "EndingRunOnWall")
+            if (player.currentState != null && (player.currentState.Name == "StartingRunOnWall" || player.currentState.Name == "EndingRunOnWall"))
             {
                 playerCenterPos = new Vector3( transform.position.x * Mathf.Abs( transform.forward.x ) , playerCenterPos.y , transform.position.z * Mathf.Abs( transform.forward.z ) );
                 playerCenterPos = playerCenterPos + currentCenter;
@@ -1050,9 +1049,9 @@ public class PlayerController : MonoBehaviour
                             transform.forward = transform.forward.normalized;
 
 
-                            // Places the camera 5 units back along the absolute forward axes so it
-                            // does not sweep in from where the runner died.
-                            Camera.mainCamera.transform.position = cameraTarget.position = transform.position - new Vector3( Mathf.Abs( transform.forward.x ) , Mathf.Abs( transform.forward.y ) , Mathf.Abs( transform.forward.z ) ) * 5.0f;
+                            // Places the camera 5 units behind the spawn point so it does not sweep
+                            // in from where the runner died.
+                            Camera.mainCamera.transform.position = cameraTarget.position = spawnPos - transform.forward * 5.0f;
                         }
                         player.Ressurect(spawnPos);
                         
@@ -1071,7 +1070,7 @@ public class PlayerController : MonoBehaviour
                             transform.forward = transform.forward.normalized;
 
 
-                            Camera.mainCamera.transform.position = cameraTarget.position = transform.position - new Vector3( Mathf.Abs( transform.forward.x ) , Mathf.Abs( transform.forward.y ) , Mathf.Abs( transform.forward.z ) ) * 5.0f;
+                            Camera.mainCamera.transform.position = cameraTarget.position = spawnPos - transform.forward * 5.0f;
                         }
                         player.Ressurect(spawnPos);
                         
@@ -1088,7 +1087,7 @@ public class PlayerController : MonoBehaviour
                             transform.forward = transform.forward.normalized;
 
 
-                            Camera.mainCamera.transform.position = cameraTarget.position = transform.position - new Vector3( Mathf.Abs( transform.forward.x ) , Mathf.Abs( transform.forward.y ) , Mathf.Abs( transform.forward.z ) ) * 5.0f;
+                            Camera.mainCamera.transform.position = cameraTarget.position = spawnPos - transform.forward * 5.0f;
                         }
                         Debug.Log( "SpawnPos:" + spawnPos );
                         player.Ressurect(spawnPos);
@@ -1110,7 +1109,7 @@ public class PlayerController : MonoBehaviour
                         transform.forward = currentSegment.NextSegmentPoints[0].forward;
                         moveDirection = transform.forward * magnitude;
                         
-                        Camera.mainCamera.transform.position = cameraTarget.position = transform.position - new Vector3( Mathf.Abs( transform.forward.x ) , Mathf.Abs( transform.forward.y ) , Mathf.Abs( transform.forward.z ) ) * 5.0f;
+                        Camera.mainCamera.transform.position = cameraTarget.position = spawnPos - transform.forward * 5.0f;
 
                         
                         
@@ -1145,19 +1144,18 @@ public class PlayerController : MonoBehaviour
     {
         Vector3 pos = transform.position;
         // Keeps the runner's position along the track and snaps its sideways position to the
-        // segment centre, 2 up. avoidObstacle moves it 4 further along world +x or +z, whatever
-        // the running direction.
+        // segment centre, 2 up. avoidObstacle moves it 4 further along the running direction.
         if(Mathf.Abs(transform.forward.x)>.5f)
         {
             pos = new Vector3( pos.x , segment.transform.position.y+2f , segment.transform.position.z );
             if(avoidObstacle)
-                pos+=new Vector3(4f,0,0);
+                pos+=new Vector3(4f*Mathf.Sign(transform.forward.x),0,0);
         }
         else
         {
             pos = new Vector3( segment.transform.position.x , segment.transform.position.y + 2f , pos.z );
             if ( avoidObstacle )
-                pos += new Vector3( 0 , 0 , 4f );
+                pos += new Vector3( 0 , 0 , 4f*Mathf.Sign(transform.forward.z) );
         }
         return pos;
     }

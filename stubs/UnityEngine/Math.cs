@@ -155,6 +155,7 @@ namespace UnityEngine
 	public struct Mathf
 	{
 		public static float Abs(float f) { return Math.Abs(f); }
+		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 
