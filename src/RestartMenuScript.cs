@@ -89,9 +89,8 @@ public class RestartMenuScript : Menu
         {
             TwitterBtn.gameObject.SetActiveRecursively(false);
         }
-        // && binds tighter than ||, so this runs whenever the package was not received, even when
-        // ninjacelerateObject is null.
-        if (DataManager.Instance.isNinjacelerateDone && ninjacelerateObject != null || !PluginsManager.ninjaceleratePackageHasBeenGet)
+        // Hidden once bought or while the package was not received, when the menu has the button.
+        if ((DataManager.Instance.isNinjacelerateDone || !PluginsManager.ninjaceleratePackageHasBeenGet) && ninjacelerateObject != null)
         {
             ninjacelerateObject.SetActiveRecursively(false);
         }
@@ -123,10 +122,10 @@ public class RestartMenuScript : Menu
         else
         {
             coinAnalyicsMinValue = DataManager.Instance.GetRecentRunCoins();
-            // Otherwise the range is the leading digit's band: 4,567 coins gives PowerVal 1000, so
-            // min 4001 and max 5000.
-            PowerVal = Mathf.Pow(10, (DataManager.Instance.GetRecentRunCoins().ToString().Length - 1));
-            coinAnalyicsMinValue = (int)(DataManager.Instance.GetRecentRunCoins() / PowerVal);
+            // Otherwise the range is the leading digit's band of coins - 1: 4,567 coins gives
+            // PowerVal 1000, so min 4001 and max 5000, and 200 gives 101 and 200.
+            PowerVal = Mathf.Pow(10, ((DataManager.Instance.GetRecentRunCoins() - 1).ToString().Length - 1));
+            coinAnalyicsMinValue = (int)((DataManager.Instance.GetRecentRunCoins() - 1) / PowerVal);
             coinAnalyicsMaxValue = coinAnalyicsMinValue + 1;
             coinAnalyicsMinValue = coinAnalyicsMinValue * (int)PowerVal;
             coinAnalyicsMaxValue = coinAnalyicsMaxValue * (int)PowerVal;

@@ -68,9 +68,7 @@ public class StoreMenuScript : Menu
 
     public override void HideMenu()
     {
-        // This restores localPosition from a value captured as world position; the two agree only
-        // while the parent has no offset.
-        this.gameObject.transform.localPosition = defaultPosition;
+        this.gameObject.transform.position = defaultPosition;
         MoreCoinsMenuTweener.Reset();
         foreach (UITweener btn in AllMenuButtons)
         {
