@@ -18,7 +18,7 @@ namespace UnityEngine
 		/// <summary>Input state read by Input.acceleration, Input.GetKey and Input.GetKeyDown.</summary>
 		public static Vector3 acceleration;
 		public static HashSet<KeyCode> keys = new HashSet<KeyCode>();
-		internal static HashSet<KeyCode> keysLastFrame = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> keysLastFrame = new HashSet<KeyCode>();
 
 		/// <summary>What the last OnGUI pass drew (a TextField/TextArea counts as a label of its text).</summary>
 		public static List<string> guiLabels = new List<string>();
@@ -64,7 +64,8 @@ namespace UnityEngine
 			pressesNow.Clear();
 
 			DestroyQueued();
-			keysLastFrame = new HashSet<KeyCode>(keys);
+			keysLastFrame.Clear();
+			keysLastFrame.UnionWith(keys);
 		}
 
 		public static void Frames(int n)
