@@ -52,7 +52,8 @@ public class DifficultyTests : GameTest
 
 	void LoadUrl(string url)
 	{
-		Run("type " + url, "gui Load Settings", "frames 50");
+		Run("type " + url, "gui Load Settings");
+		for (int frame = 0; frame < 500 && Status() == "Loading.."; frame++) Run("frames 1");
 	}
 
 	[Fact]
@@ -66,6 +67,8 @@ public class DifficultyTests : GameTest
 			Assert.Equal("Warm", DifficultyManager.Instance.currentLevel.LevelName);
 
 			Restart();
+			// The download may take more than the start's frames; the timeout bounds the wait.
+			while (!LoadingManager.instance.IsLoadingDone) Run("frames 1");
 			Assert.Equal(DifficultyManager.SettingsSourceType.WebServer, DifficultyManager.Instance.currSource);
 			Assert.Equal("Warm", DifficultyManager.Instance.currentLevel.LevelName);
 			// The 7.5 s timeout leaves a finished download alone.
