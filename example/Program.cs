@@ -42,7 +42,7 @@ public static class Program
 			return false;
 		case "tap":
 			string[] parts = rest.Split(' ');
-			object arg = parts.Length > 1 ? (object)int.Parse(parts[1]) : null;
+			object arg = parts.Length > 1 ? int.Parse(parts[1]) : null;
 			if (Host.SendToAll(parts[0], arg) == 0)
 				Console.WriteLine("nothing active answers " + parts[0]);
 			break;

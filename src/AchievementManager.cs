@@ -28,7 +28,7 @@ public class AchievementManager : MonoBehaviour
 			if (instance == null) {
 				GameObject o = GameObject.Find ("AchievementManager");
 				if (o != null) {
-					instance = (AchievementManager)o.GetComponent<AchievementManager> ();
+					instance = o.GetComponent<AchievementManager> ();
 				}
 			}
 			if (instance == null && !isShuttingDown) {
