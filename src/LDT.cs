@@ -26,25 +26,25 @@ public class LDT : MonoBehaviour {
 	private Rect loadSettingsBtnRect = new Rect(5.0f, 45.0f, 150.0f, 30.0f);
 	private Rect loadStatusLabelRect = new Rect(165.0f, 45.0f, 200.0f, 30.0f);
 	private Rect playerSpeedRect = new Rect(5.0f, 90.0f, 250.0f, 30.0f);
-	private Rect wallRunSettingsRect = new Rect(Screen.width-150.0f, Screen.height * 0.25f, 150.0f, 30.0f);
-	private Rect allObstaclesRect = new Rect(Screen.width-150.0f, Screen.height * 0.35f, 150.0f, 30.0f);
+	private Rect allObstaclesRect = new Rect(Screen.width-150.0f, Screen.height * 0.25f, 150.0f, 30.0f);
+	private Rect wallTeeRect = new Rect(Screen.width-150.0f, Screen.height * 0.35f, 150.0f, 30.0f);
 	private Rect turnSettingsRect = new Rect(Screen.width-150.0f, Screen.height * 0.45f, 150.0f, 30.0f);
 	private Rect woodenBridgeRect = new Rect(Screen.width-150.0f, Screen.height * 0.55f, 150.0f, 30.0f);
 	private Rect straightOnlyRect = new Rect(Screen.width-150.0f, Screen.height * 0.65f, 150.0f, 30.0f);
 	private Rect defaultsRect = new Rect(Screen.width-150.0f, Screen.height * 0.75f, 150.0f, 30.0f);
 	private Rect jalvatiaRect = new Rect(0.0f, Screen.height-30, 150.0f, 30.0f);
-	private Rect WoodenWallRunSettingsRect = new Rect(Screen.width-150.0f, Screen.height * 0.55f, 150.0f, 30.0f);
+	private Rect BreakableOnlyRect = new Rect(Screen.width-150.0f, Screen.height * 0.55f, 150.0f, 30.0f);
 	private Rect RooftopOnlyRect = new Rect(Screen.width-150.0f, Screen.height * 0.65f, 150.0f, 30.0f);
 	
 	private string status = string.Empty;
 	private string adsString;
-	private WWW wwww;
+	private WWW www;
 	
 	void Start () 
 	{
         url = LoadingManager.instance.xmlURL;
-        wallRunSettingsRect = new Rect(Screen.width - 150.0f, Screen.height * 0.25f, 150.0f, 30.0f);
-        allObstaclesRect = new Rect(Screen.width - 150.0f, Screen.height * 0.35f, 150.0f, 30.0f);
+        allObstaclesRect = new Rect(Screen.width - 150.0f, Screen.height * 0.25f, 150.0f, 30.0f);
+        wallTeeRect = new Rect(Screen.width - 150.0f, Screen.height * 0.35f, 150.0f, 30.0f);
         turnSettingsRect = new Rect(Screen.width - 150.0f, Screen.height * 0.45f, 150.0f, 30.0f);
         // woodenBridgeRect moves here from 0.55 to 0.15 of screen height, clear of the Breakable
         // Only button at 0.55.
@@ -53,7 +53,7 @@ public class LDT : MonoBehaviour {
         defaultsRect = new Rect(Screen.width - 150.0f, Screen.height * 0.75f, 150.0f, 30.0f);
         jalvatiaRect = new Rect(0.0f, Screen.height - 30, 150.0f, 30.0f);
         
-        WoodenWallRunSettingsRect = new Rect(Screen.width- 150.0f, Screen.height * 0.55f, 150.0f, 30.0f);
+        BreakableOnlyRect = new Rect(Screen.width- 150.0f, Screen.height * 0.55f, 150.0f, 30.0f);
         RooftopOnlyRect = new Rect(Screen.width - 150.0f, Screen.height * 0.65f, 150.0f, 30.0f);
 	}
 	
@@ -165,10 +165,10 @@ public class LDT : MonoBehaviour {
 			if (GUI.Button(loadSettingsBtnRect, "Load Settings") 
 				&& url != string.Empty && url != "Add settings url here!")
 			{
-				wwww = new WWW(url);
+				www = new WWW(url);
 				status = "Loading..";
 				// Started by name so that StopCoroutine("WaitWhileDownload") can refer to it.
-				StartCoroutine ("WaitWhileDownload", wwww);
+				StartCoroutine ("WaitWhileDownload", www);
 			}
 			
 			GUI.Label(loadStatusLabelRect, status);
@@ -185,14 +185,13 @@ public class LDT : MonoBehaviour {
 			}
 
             // The preset buttons load bundled TextAssets as the Default source, and each asset
-            // must be assigned in the inspector. The rect names do not match the labels:
-            // wallRunSettingsRect shows "All Obstacles".
-            if (GUI.Button(wallRunSettingsRect, "All Obstacles"))
+            // must be assigned in the inspector.
+            if (GUI.Button(allObstaclesRect, "All Obstacles"))
             {
                 DifficultyManager.Instance.LoadSettings(obstacleWithPowerUps.text, DifficultyManager.SettingsSourceType.Default);
             }
 
-            if (GUI.Button(allObstaclesRect, "Wall Tee"))
+            if (GUI.Button(wallTeeRect, "Wall Tee"))
             {
 
                 DifficultyManager.Instance.LoadSettings(TeeSettings.text, DifficultyManager.SettingsSourceType.Default);
@@ -208,7 +207,7 @@ public class LDT : MonoBehaviour {
                 DifficultyManager.Instance.LoadSettings(StrightOnlySettings.text, DifficultyManager.SettingsSourceType.Default);
             }
 
-            if (GUI.Button(WoodenWallRunSettingsRect, "Breakable Only"))
+            if (GUI.Button(BreakableOnlyRect, "Breakable Only"))
             {
                 DifficultyManager.Instance.LoadSettings(BreakableObstacleOnlySettings.text, DifficultyManager.SettingsSourceType.Default);
             }
