@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ObjectivesCompletedMenuScript : Menu
 {
-	UITweener MoreCoinsMenuTweener;
+	UITweener ObjectivesCompletedMenuTweener;
 
 	bool isOpen;
 	public	UITweener[] AllMenuButtons;
@@ -96,7 +96,7 @@ public class ObjectivesCompletedMenuScript : Menu
 		
 		NGUITools.SetActive(gameObject,false);
 		
-		MoreCoinsMenuTweener = gameObject.GetComponent<UITweener>();
+		ObjectivesCompletedMenuTweener = gameObject.GetComponent<UITweener>();
 		
 		defaultPosition = gameObject.transform.position;
 	}		
@@ -104,9 +104,9 @@ public class ObjectivesCompletedMenuScript : Menu
 	public override void ShowMenu()
 	{		
 		isActive = true;
-		MoreCoinsMenuTweener.Toggle();
+		ObjectivesCompletedMenuTweener.Toggle();
 		isOpen = true;
-		MoreCoinsMenuTweener.Play(isOpen);
+		ObjectivesCompletedMenuTweener.Play(isOpen);
 		
 		NGUITools.SetActive(gameObject,true);
 		
@@ -122,7 +122,7 @@ public class ObjectivesCompletedMenuScript : Menu
 	public override void HideMenu()
 	{	
 		isActive = false;
-		MoreCoinsMenuTweener.Reset();
+		ObjectivesCompletedMenuTweener.Reset();
 		
 		foreach(UITweener tempTweener in AllMenuButtons)
 		{

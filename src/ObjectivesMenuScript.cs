@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ObjectivesMenuScript : Menu
 {
-	UITweener MoreCoinsMenuTweener;
+	UITweener ObjectivesMenuTweener;
 
 	bool isOpen;
 	
@@ -38,7 +38,7 @@ public class ObjectivesMenuScript : Menu
 			MenuManager.Instance.AddMenu(ID,this);
 		}
 		
-		MoreCoinsMenuTweener = gameObject.GetComponent<UITweener>();
+		ObjectivesMenuTweener = gameObject.GetComponent<UITweener>();
 		
 		defaultPosition = gameObject.transform.position;		
 		
@@ -95,9 +95,9 @@ public class ObjectivesMenuScript : Menu
 	public override void ShowMenu()
 	{		
 		isActive = true;
-		MoreCoinsMenuTweener.Toggle();
+		ObjectivesMenuTweener.Toggle();
 		isOpen = true;
-		MoreCoinsMenuTweener.Play(isOpen);
+		ObjectivesMenuTweener.Play(isOpen);
 		
 		NGUITools.SetActive(gameObject,true);
 		
@@ -122,7 +122,7 @@ public class ObjectivesMenuScript : Menu
 	public override void HideMenu()
 	{		
 		isActive = false;
-		MoreCoinsMenuTweener.Reset();
+		ObjectivesMenuTweener.Reset();
 		
 		foreach(UITweener tempTweener in AllMenuButtons)
 		{

@@ -7,7 +7,7 @@ using UnityEngine;
 public class StoreMenuScript : Menu
 {
     #region Variable
-    private UITweener MoreCoinsMenuTweener;
+    private UITweener StoreMenuTweener;
     private bool isOpen;
     public UITweener[] AllMenuButtons;
     private Vector3 defaultPosition;
@@ -42,7 +42,7 @@ public class StoreMenuScript : Menu
         }
 
         NGUITools.SetActive(this.gameObject,false);
-        MoreCoinsMenuTweener = this.gameObject.GetComponent<UITweener>();
+        StoreMenuTweener = this.gameObject.GetComponent<UITweener>();
         defaultPosition = this.gameObject.transform.position;
         // The scroll panel's start position is stored so each opening scrolls back to the top of
         // the list.
@@ -53,9 +53,9 @@ public class StoreMenuScript : Menu
      #region Menu Transition
     public override void ShowMenu()
     {
-        MoreCoinsMenuTweener.Toggle();
+        StoreMenuTweener.Toggle();
         isOpen = true;
-        MoreCoinsMenuTweener.Play(isOpen);
+        StoreMenuTweener.Play(isOpen);
         NGUITools.SetActive(this.gameObject,true);
         foreach (UITweener btn in AllMenuButtons)
         {
@@ -69,7 +69,7 @@ public class StoreMenuScript : Menu
     public override void HideMenu()
     {
         this.gameObject.transform.position = defaultPosition;
-        MoreCoinsMenuTweener.Reset();
+        StoreMenuTweener.Reset();
         foreach (UITweener btn in AllMenuButtons)
         {
             btn.Reset();
