@@ -10,8 +10,8 @@ public class ObjectLoader : MonoBehaviour {
 	{
 		// Unity names instantiated copies with a "(Clone)" suffix. Checking for one here keeps a
 		// second copy from being created when the scene loads again.
-		GameObject name = GameObject.Find("Testing(Clone)");
-		if(name == null)
+		GameObject loadedCopy = GameObject.Find("Testing(Clone)");
+		if(loadedCopy == null)
 		{
 			Object.Instantiate(objToLoad);
 		}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PlayerMovement : MonoBehaviour
 {
-    private string debugMsg1;
+    private string debugMsg;
     private CharacterController controller;
     private float speed;
     private Vector3 moveDir;
@@ -42,7 +42,7 @@ public class PlayerMovement : MonoBehaviour
             targetPosition = transform.position + transform.right * currXDelta;
         }
         
-        debugMsg1 = "AccelX: " + deviceTiltX + ", forward: " + transform.forward;
+        debugMsg = "AccelX: " + deviceTiltX + ", forward: " + transform.forward;
         if(!isPaused)
         {
             // Forward motion (20 units per second), gravity and jump are scaled by deltaTime; the
@@ -70,7 +70,7 @@ public class PlayerMovement : MonoBehaviour
     
     void OnGUI()
     {
-       GUI.Label(new Rect(10.0f, 10.0f, 300.0f, 50.0f), debugMsg1);
+       GUI.Label(new Rect(10.0f, 10.0f, 300.0f, 50.0f), debugMsg);
        
        if(GUI.Button(new Rect(Screen.width - 70.0f, 20.0f, 60.0f, 20.0f), "Pause"))
        {

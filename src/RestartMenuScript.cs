@@ -61,15 +61,15 @@ public class RestartMenuScript : Menu
         // Pops the entry pushed for this menu, then the one beneath it; that one is pushed back
         // unless it was the pause menu, so going back never lands on a pause screen from a
         // finished run.
-        MenuStates cu = (MenuStates)MenuManager.Instance.menuStack.Pop();
+        MenuStates poppedState = (MenuStates)MenuManager.Instance.menuStack.Pop();
         if (MenuManager.Instance.menuStack.Count > 0)
         {
-            cu = (MenuStates)MenuManager.Instance.menuStack.Pop();
+            poppedState = (MenuStates)MenuManager.Instance.menuStack.Pop();
         }
-        Debug.Log("cfvaufjvd" + cu);
-        if (cu != MenuStates.PauseMenu)
+        Debug.Log("cfvaufjvd" + poppedState);
+        if (poppedState != MenuStates.PauseMenu)
         {
-            MenuManager.Instance.menuStack.Push(cu);
+            MenuManager.Instance.menuStack.Push(poppedState);
         }
 
         DataManager.Instance.isGameWasResumed = false;
@@ -121,7 +121,6 @@ public class RestartMenuScript : Menu
         }
         else
         {
-            coinAnalyicsMinValue = DataManager.Instance.GetRecentRunCoins();
             // Otherwise the range is the leading digit's band of coins - 1: 4,567 coins gives
             // PowerVal 1000, so min 4001 and max 5000, and 200 gives 101 and 200.
             PowerVal = Mathf.Pow(10, ((DataManager.Instance.GetRecentRunCoins() - 1).ToString().Length - 1));

@@ -87,10 +87,10 @@ public class StatsMenuScript : Menu
         totalScore.SetValue(string.Format("{0:#,###0}", StatsManager.Instance.TotalScores));
         // Formatted totals longer than 13 characters shrink the label 2 units per extra character:
         // 15 characters gives scale 26.
-        int l = string.Format("{0:#,###0}", StatsManager.Instance.TotalScores).Length;
-        if(l > 13)
+        int length = string.Format("{0:#,###0}", StatsManager.Instance.TotalScores).Length;
+        if(length > 13)
         {
-            totalScore.gameObject.transform.localScale = new Vector3(30 - (l - 13) *2, 30 - (l - 13) * 2, 1);
+            totalScore.gameObject.transform.localScale = new Vector3(30 - (length - 13) *2, 30 - (length - 13) * 2, 1);
         }
         FlurryID.text = " ";
     }
@@ -142,9 +142,9 @@ public class StatsMenuScript : Menu
 
             if (GUI.Button(new Rect(0, Screen.height * 0.75f - 25, 100, 50), "Send Request"))
             {
-                Dictionary<string, string> lottieData = new Dictionary<string, string>();
-                lottieData.Add("GiftKey", "1");
-                PluginsManager.SendFBRequests("NinjaRevinja", "Come Play This Awesome Game!", lottieData);
+                Dictionary<string, string> requestData = new Dictionary<string, string>();
+                requestData.Add("GiftKey", "1");
+                PluginsManager.SendFBRequests("NinjaRevinja", "Come Play This Awesome Game!", requestData);
             }
             if (GUI.Button(new Rect(Screen.width - 100, Screen.height * 0.75f - 25, 100, 50), "Get Request"))
             {
