@@ -744,7 +744,7 @@ public class PlayerController : MonoBehaviour
             turningVector = -transform.right;
         }
     }
-    public void ActivateTurn1 (Vector3 position)
+    public void ArmTurn (Vector3 position)
     {
         willTurn = true;
         turnCenter = position;

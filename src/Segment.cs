@@ -51,7 +51,7 @@ public class Segment : MonoBehaviour
     protected virtual void InPivotTrigger()
     {
         isInPivotTrigger = true;
-        GameManager.Instance.PlayerController.ActivateTurn1(Pivot.position);
+        GameManager.Instance.PlayerController.ArmTurn(Pivot.position);
     }
 
     protected virtual void OnTriggerEnter(Collider other)
