@@ -193,7 +193,7 @@ public class PlayerController : MonoBehaviour
         }
 
         // Character 3 runs 1.5 times faster. Every Speed update multiplies by this value.
-        if (PlayerPrefs.GetInt("CurrentChar") == 3)
+        if (PlayerPrefs.GetInt("CurrentChar") == (int)PlayerCharacters.Character3)
             SpeedMultiplier = 1.5f;
 
         player = GetComponent<Player>();

@@ -268,7 +268,7 @@ public class StoreMenuScript : Menu
     {
         // Character 3 runs 1.5 times faster, as PlayerController.Start sets it; every other
         // character uses the normal speed.
-        if (index == 3)
+        if (index == (int)PlayerCharacters.Character3)
         {
             PlayerController.instance.SpeedMultiplier = 1.5f;
         }
