@@ -66,7 +66,6 @@ public class LoadingManager : MonoBehaviour {
                 for(int i = 0; i < PluginsManager.AllAdsStates.Length; ++i)
                 {
                         PluginsManager.AllAdsStates[i] = AdsStates.NA;
-                        PluginsManager.AllAdsStates[i] = AdsStates.NA;
                 }
 		
                 PluginsManager.CancelAllLocalNotifications();
@@ -241,7 +240,7 @@ public class LoadingManager : MonoBehaviour {
                                         // loadingTimedOut is set by the timeout and by this success
                                         // path, so a late answer or a second one is not applied.
                                         if(!loadingTimedOut){
-                                                DifficultyManager.Instance.LoadSettings((www.text),DifficultyManager.SettingsSourceType.WebServer);
+                                                DifficultyManager.Instance.LoadSettings(www.text,DifficultyManager.SettingsSourceType.WebServer);
                                                 PlayerPrefs.SetString ("SettingsUrl", xmlURL);
                                                 isXmlDownloaded=true;
                                                 loadingTimedOut=true ;

@@ -519,7 +519,6 @@ public class PlayerController : MonoBehaviour
                 playerCenterPos = playerCenterPos + currentCenter;
             }
  
-            deviceTilt = Vector3.zero;
             deviceTilt = Input.acceleration;
             if ( tripDirection == TripDirections.none )
             {
@@ -699,10 +698,9 @@ public class PlayerController : MonoBehaviour
     
     private void CalculateJumpSpeed ()
     {
-        float currentSpeed = Speed;
         // A jump keeps the current forward speed and replaces any vertical speed with the launch
         // speed.
-        moveDirection = ( transform.up * CalculateJumpVerticalSpeed() ) + ( transform.forward * currentSpeed );
+        moveDirection = ( transform.up * CalculateJumpVerticalSpeed() ) + ( transform.forward * Speed );
     }
 
     private void DisableTurnInput ()
@@ -1033,10 +1031,9 @@ public class PlayerController : MonoBehaviour
         else if(deathObject != null && deathObject.GetComponent<DeathTrigger>() != null)
         {
             Debug.Log("Death By Death Triggers");
-            DeathTrigger dT = deathObject.GetComponent<DeathTrigger>();
-            Player.DeathType dType = dT.deathType;
-            Segment currentSegment = dT.transform.parent.GetComponent<Segment>();
-            switch (dType)
+            DeathTrigger trigger = deathObject.GetComponent<DeathTrigger>();
+            Segment currentSegment = trigger.transform.parent.GetComponent<Segment>();
+            switch (trigger.deathType)
             {
                 case Player.DeathType.FallDeath:
                     {
@@ -1131,8 +1128,7 @@ public class PlayerController : MonoBehaviour
         else if(deathObject!=null && deathObject.GetComponent<TripHandlerScript>()!=null)
         {
             Debug.Log("Death by Enemies");
-            Vector3 spawnPos = PlayerCenterPos;
-			player.Ressurect(spawnPos);
+			player.Ressurect(PlayerCenterPos);
         }
         else
         {
